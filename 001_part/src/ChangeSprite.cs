@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour yet: both Unity callbacks are empty.
+/// </summary>
+public class ChangeSprite : MonoBehaviour {
+	
+	
+	
+	void Start () {
+		
+	}
+	void Update () {
+	}
+}
