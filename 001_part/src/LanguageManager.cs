@@ -12,8 +12,7 @@ public class LanguageManager : ScriptableObject
     {
         get
         {
-            // Created lazily; LoadLanguage must be called before Get or every lookup returns the
-            // path itself.
+            // Created lazily; Awake loads the system language.
             if (instance == null)
                 instance = ScriptableObject.CreateInstance<LanguageManager>();
             return instance;
@@ -21,6 +20,7 @@ public class LanguageManager : ScriptableObject
     }
     void Awake()
     {
+        LoadLanguage(Application.systemLanguage == SystemLanguage.English ? "en" : "ru");
     }
     public void LoadLanguage(string language)
     {
