@@ -221,9 +221,9 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false)
+        public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)))
         {
-            foreach (Type t in components) AddComponent(t);
+            foreach (Type t in components) if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
         }
         internal GameObject(string name, bool rectTransform)
         {
@@ -281,7 +281,7 @@ namespace UnityEngine
             bool received = false;
             if (activeInHierarchy && !destroyed)
                 foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
-                    received |= Engine.Call(mb, method, value, true);
+                    received |= Engine.Call(mb, method, value, value != null);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");
         }
