@@ -43,6 +43,7 @@ class Dialogs : MonoBehaviour
 		actionBtn = GameObject.Find ("ActionBtn");
 		GameMessages = transform.parent.Find ("TopMessage").gameObject;
 		CBMainLayer = transform.parent.Find ("CBMainLayer").gameObject;
+		childObj = msgtext.transform;
 		manager = DialogueManager.LoadDialogueFile(dialogueFile);
 	}
 	
@@ -163,22 +164,14 @@ class Dialogs : MonoBehaviour
 		Debug.Log("DrawDialogOff");
 	}
 	
-	/// <summary>
-	/// Uses GUILayout, so it only draws when called during OnGUI.
-	/// </summary>
 	public void ActionOn(string msg){
-		GUILayout.BeginArea(new Rect(20,100, Screen.width - 40, Screen.height));
-		
-		
-		GUILayout.Label(msg);
-		
-		GUILayout.EndArea();
+		msgtext.text = msg;
 		childObj.gameObject.SetActive(true);
 
 	}
 	public void ActionOff(){
 		msgtext.text = string.Empty;
-		drawDialog = true;
+		drawDialog = false;
 		childObj.gameObject.SetActive(false);
 		
 	}

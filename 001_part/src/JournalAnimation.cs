@@ -1,10 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// No behaviour yet: both Unity callbacks are empty.
+/// Plays the journal's opening animation when the journal button opens it.
 /// </summary>
 public class JournalAnimation : MonoBehaviour
 {
+	public AnimationClip openClip;
+
+	public void OpenJournal ()
+	{
+		GetComponent<Animation> ().Play (openClip.name);
+	}
 	
 	
 	void Start ()

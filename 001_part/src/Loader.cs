@@ -13,6 +13,9 @@ public class Loader : MonoBehaviour
 	void Awake (){
 		this._GUI = GameObject.Find("GUI");
 	}
+	void Start (){
+		UpdateLoad();
+	}
 
     /// <summary>
     /// Loads one prefab every 0.01 seconds so the GUI can update progress between them.

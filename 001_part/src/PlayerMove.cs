@@ -80,9 +80,7 @@ public class PlayerMove : MonoBehaviour {
 			{
 				source.Play();
 			}
-			// Sends to the fader object, so FadeFlash there runs only if that object has a
-			// receiver.
-			faderImg.SendMessage("FadeFlash");
+			StartCoroutine(FadeFlash());
 			player.transform.position=reference.transform.position;
 			Debug.Log("player.transform.position" + player.transform.position + ";" + "reference.transform.position" + reference.transform.position );
 		}
