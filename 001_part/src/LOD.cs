@@ -16,8 +16,6 @@ public class LOD : MonoBehaviour
 	}
 	void OnTriggerEnter(Collider _collider)
 	{
-		// Adds another collider on every enter.
-		_collider = this.gameObject.AddComponent<BoxCollider> ();
 		GetComponent<MeshRenderer> ().enabled = true;
 	}
 	void OnTriggerExit(Collider _collider)

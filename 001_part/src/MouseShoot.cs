@@ -13,9 +13,8 @@ public class MouseShoot : MonoBehaviour
 	
 	void Update ()
 	{
-		// The right mouse button fires while shots are zero or more, so one shot can bring the
-		// count to -1.
-		if (Input.GetKeyDown (KeyCode.Mouse1) && (PlayerStats.Instance.shots >= 0)) {
+		// The right mouse button fires only while shots remain.
+		if (Input.GetKeyDown (KeyCode.Mouse1) && (PlayerStats.Instance.shots > 0)) {
 
 		StartCoroutine(Wait());
 			PlayerStats.Instance.shots=PlayerStats.Instance.shots-1;

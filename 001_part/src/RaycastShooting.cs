@@ -103,9 +103,9 @@ public class RaycastShooting : MonoBehaviour
             muzzle.enabled = true;
             PlayerStats.Instance.shots -= 1;
             PlayerStats.Instance.currentaC = tempaC;
+            s = tempaC.ToString();
             if (tempaC >= PlayerStats.Instance.accuracyMax/2)
             {
-                s = tempaC.ToString();
                 gObject.SendMessage("Critical", criticalString);
                 PlayerStats.Instance.exp += 1;
                 PlayerStats.Instance.killed += 1;
@@ -113,7 +113,6 @@ public class RaycastShooting : MonoBehaviour
             } else
             {
                 Hit.collider.gameObject.SendMessage("hitSelf", SendMessageOptions.DontRequireReceiver);
-                // s holds the roll of the last critical shot, not the current one.
                 gObject.SendMessage("Hitvalue", s);
             }
             GetComponent<AudioSource>().PlayOneShot(gunShot, 0.1f);

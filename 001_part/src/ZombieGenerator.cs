@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Spawns new enemy instances on demand until the limit is passed, waiting delay seconds between
+/// Spawns new enemy instances on demand until the limit is reached, waiting delay seconds between
 /// spawns.
 /// </summary>
 public class ZombieGenerator : MonoBehaviour
@@ -31,9 +31,8 @@ public class ZombieGenerator : MonoBehaviour
 
     IEnumerator Inst()
     {
-        // The condition uses less than or equal, so limit plus one enemies are spawned, for
-        // example limit 5 gives 6.
-        while (limitCounter <= limit) {
+        // Spawns exactly limit enemies, for example limit 5 gives 5.
+        while (limitCounter < limit) {
             locationV = this.randomDirection;
             this.randomDirection = Random.insideUnitSphere * walkRadius;
             this.randomDirection += this.transform.position;

@@ -14,12 +14,12 @@ public class tItem : IComparable<tItem>
         gameName = newGameName;
     }
     /// <summary>
-    /// Any non-null item compares equal, so sorting gives no defined order.
+    /// Orders by the shown name; a null item sorts first.
     /// </summary>
     public int CompareTo(tItem other)
     {
         if (other == null)
             return 1;
-        return 0;
+        return gameName.CompareTo(other.gameName);
     }
 }
