@@ -39,7 +39,7 @@ public static class Program
             case "frames": Host.Frames(int.Parse(rest)); break;
             case "send": Send(Find(w[1]), w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); break;
             case "key": Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); Host.Frames(1); break;
-            case "axis": Host.SetAxis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); break;
+            case "axis": Host.SetAxis(rest.Substring(0, rest.LastIndexOf(' ')), float.Parse(w[w.Length - 1], CultureInfo.InvariantCulture)); break;
             case "touch":
                 Rect r = Find(rest).GetComponent<GUITexture>().pixelInset;
                 Host.Touch(new Vector2(r.x + r.width / 2, r.y + r.height / 2));
@@ -84,11 +84,10 @@ public static class Program
 
     static object Convert(string value, Type type)
     {
-        if (type == typeof(Vector3))
-        {
-            float[] f = value.Split(',').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
-            return new Vector3(f[0], f[1], f[2]);
-        }
+        float[] f = type == typeof(Vector3) || type == typeof(Vector2) ? value.Split(',').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray() : null;
+        if (type == typeof(Vector3)) return new Vector3(f[0], f[1], f[2]);
+        if (type == typeof(Vector2)) return new Vector2(f[0], f[1]);
+        if (type == typeof(Sprite)) return Sprite.Create(new Texture2D(1, 1) { name = value }, new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
         if (type.IsEnum) return Enum.Parse(type, value, true);
         return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
     }
