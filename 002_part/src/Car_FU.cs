@@ -508,7 +508,7 @@ public partial class Car : MonoBehaviour
     }
 
     /// <summary>
-    /// Unlike SetNeonColor, a remote car with alpha 0 hides the shadow as well.
+    /// As in SetNeonColor, a remote car with alpha 0 shows the plain shadow instead of the neon.
     /// </summary>
     [PunRPC]
     public void NetNeon(float r, float g, float b, float a)
@@ -526,7 +526,7 @@ public partial class Car : MonoBehaviour
             if (Neon.a == 0)
             {
                 Neons[0].SetActive(false);
-                Shadow.SetActive(false);
+                Shadow.SetActive(true);
             }
             else
             {
