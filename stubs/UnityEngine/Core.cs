@@ -650,7 +650,13 @@ namespace UnityEngine
 
         static void Each(string message)
         {
-            foreach (MonoBehaviour mb in Running()) if (mb.isActiveAndEnabled && !mb.destroyed) Call(mb, message);
+            // A behaviour created or activated during this frame gets its Start before its first message.
+            foreach (MonoBehaviour mb in Running())
+                if (mb.isActiveAndEnabled && !mb.destroyed)
+                {
+                    if (!mb.started) { mb.started = true; Call(mb, "Start"); }
+                    Call(mb, message);
+                }
         }
 
         // One frame of the player loop with a fixed step of 0.02 s.
