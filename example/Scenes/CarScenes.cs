@@ -108,10 +108,15 @@ public static partial class Scenes
 
     static Text Text(string name, Transform parent) { return Add<Text>(UI(name, parent)); }
 
-    // Traffic, cameras, spinners, music and ads, created after the player's spawner so the car's
-    // camera is there when TrafficSpawn looks for the main camera.
+    // Cameras, traffic, spinners, music and ads.
     static void Scenery()
     {
+        // The view circling the start, the main camera the traffic spawner measures from (a race
+        // car's own camera comes only after the spawner has started).
+        GameObject orbit = Obj("OrbitCam", null, new Vector3(0, 1.25f, -5));
+        orbit.tag = "MainCamera";
+        Add<Camera>(orbit);
+        Add<CarCamAround>(orbit).target = Obj("OrbitTarget", null, new Vector3(0, 0, 10)).transform;
         TrafficSpawn traffic = Add<TrafficSpawn>(Obj("TrafficSpawn", null, new Vector3(4, 0.5f, 50)));
         traffic.Cars = TrafficCars();
         GameObject remove = Obj("TrafficRemove", null, new Vector3(4, 0.5f, 200));
@@ -119,9 +124,6 @@ public static partial class Scenes
         gate.isTrigger = true;
         gate.size = new Vector3(12, 4, 4);
         Add<TrafficRemove>(remove);
-        GameObject orbit = Obj("OrbitCam", null, new Vector3(0, 1.25f, -5));
-        Add<Camera>(orbit);
-        Add<CarCamAround>(orbit).target = Obj("OrbitTarget", null, new Vector3(0, 0, 10)).transform;
         Add<Rotate>(Obj("Sign", null, new Vector3(-8, 3, 20))).speed = new Vector3(0, 90, 0);
         GameObject music = Obj("Music");
         Add<AudioSource>(music);
