@@ -42,7 +42,7 @@ public static class PhotonNetwork
     static readonly List<Spawned> spawned = new List<Spawned>();
     static int lastPlayerId, lastViewId;
 
-    // Host hook: while true, ConnectUsingSettings fails (OnFailedToConnectToPhoton, then OnDisconnectedFromPhoton).
+    // Host hook: while true, ConnectUsingSettings fails in the next frame (OnFailedToConnectToPhoton, then OnDisconnectedFromPhoton).
     public static bool HostServerUnreachable;
 
     public static bool connected { get; private set; }
@@ -67,8 +67,11 @@ public static class PhotonNetwork
         if (connected) return false;
         if (HostServerUnreachable)
         {
-            Engine.SendToAll("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
-            Engine.SendToAll("OnDisconnectedFromPhoton", null);
+            Engine.nextFrame.Add(() =>
+            {
+                Engine.SendToAll("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
+                Engine.SendToAll("OnDisconnectedFromPhoton", null);
+            });
             return true;
         }
         connected = true;

@@ -424,10 +424,12 @@ namespace UnityEngine
         internal static int Frame;
         internal static float Realtime;
         internal static event Action OnReset;
+        // Answers that arrive in the next frame, as a server's would.
+        internal static readonly List<Action> nextFrame = new List<Action>();
 
         internal static void ResetAll()
         {
-            objects.Clear(); pendingDestroy.Clear(); Drawn.Clear();
+            objects.Clear(); pendingDestroy.Clear(); Drawn.Clear(); nextFrame.Clear();
             building = 0; inFrame = false; pendingScene = null; InOnGUI = false; Clicked = null; Frame = 0; Realtime = 0f;
             OnReset?.Invoke();
         }
@@ -662,6 +664,7 @@ namespace UnityEngine
             Time.deltaTime = 0.02f * Time.timeScale;
             Time.time += Time.deltaTime;
             Input.BeginFrame();
+            foreach (Action a in nextFrame.ToArray()) { nextFrame.Remove(a); Run(a); }
             foreach (MonoBehaviour mb in Running())
                 if (!mb.started && mb.isActiveAndEnabled) { mb.started = true; Call(mb, "Start"); }
             if (Time.timeScale > 0f)
