@@ -88,6 +88,7 @@ public class DrivingTests
         Run("key Escape");
         Host.Frames(1);
         Run("press Leave");
+        Host.Frames(1);
         Assert.Equal(100 + earned, PlayerPrefs.GetInt("Money"));
         Assert.Equal("Garage", Application.loadedLevelName);
         Assert.Empty(Host.Errors);
@@ -130,6 +131,7 @@ public class DrivingTests
         Network.HostRemotePlayerLeft(1);
         Assert.Contains("Clean up after player 1", Host.Log);
         Network.Disconnect();
+        Host.Frames(1);
         Assert.Equal("Garage", Application.loadedLevelName);
         Host.LoadScene("City");
         Host.Frames(2);
@@ -232,6 +234,7 @@ public class DrivingTests
         Assert.Contains("Clean up after player #02 'Bob'", Host.Log);
         Assert.Single(All<Car>());
         Run("press Leave");
+        Host.Frames(1);
         Assert.Equal("Garage", Application.loadedLevelName);
         Assert.False(PhotonNetwork.inRoom);
         Assert.Empty(Host.Errors);

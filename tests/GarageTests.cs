@@ -440,12 +440,12 @@ public class GarageTests
         Assert.Equal("", g.StateText.text);
         Run("type Nick Racer");
         Assert.Equal("Racer", PlayerPrefs.GetString("Nick"));
-        Run("press Room1");
+        Run("press Room1", "frames 1");
         Assert.Equal("Online", Application.loadedLevelName);
         Assert.Equal("Drifters", PhotonNetwork.room.name);
 
         PhotonNetwork.Disconnect();
-        Run("load Garage", "frames 250", "press OnlineMode", "press Room3");
+        Run("load Garage", "frames 250", "press OnlineMode", "press Room3", "frames 1");
         Assert.Equal("Online", Application.loadedLevelName);
         Assert.Equal("SERVER1", PhotonNetwork.room.name);
         Assert.Equal(20, PhotonNetwork.room.maxPlayers);
@@ -471,15 +471,18 @@ public class GarageTests
     [Fact]
     public void B15_GameModes()
     {
-        foreach (var (button, level) in new[] { ("FreeRide", "City"), ("DriftMode", "Drift"), ("JapanMode", "Japan") })
+        foreach (var (button, level, race) in new[] { ("FreeRide", "City", 2), ("DriftMode", "Drift", 0), ("JapanMode", "Japan", 0) })
         {
             Owner();
             PlayerPrefs.SetInt("LAN", 1);
-            PlayerPrefs.SetInt("Race", 2);
-            Run("press " + button);
+            PlayerPrefs.SetInt("Race", race);
+            Run("press " + button, "frames 2");
             Assert.Equal(level, Application.loadedLevelName);
             Assert.Equal(0, PlayerPrefs.GetInt("LAN"));
-            Assert.Equal(level == "City" ? 0 : 2, PlayerPrefs.GetInt("Race"));
+            Assert.Equal(0, PlayerPrefs.GetInt("Race"));
+            Car car = UnityEngine.Object.FindObjectOfType<Car>();
+            Assert.Equal("Coupe", car.name);
+            Assert.Equal(level == "Drift", car.Drift);
             Assert.Empty(Host.Errors);
         }
     }

@@ -30,7 +30,7 @@ namespace EngineHost
             Application.builders[name] = build;
         }
 
-        public static void LoadScene(string name) { Application.LoadLevel(name); }
+        public static void LoadScene(string name) { Application.LoadNow(name); }
 
         // A prefab: an asset object that is not in the scene; its children are assets too.
         public static GameObject Prefab(string name)

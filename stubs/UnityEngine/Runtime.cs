@@ -147,11 +147,11 @@ namespace UnityEngine
         public static string loadedLevelName { get; private set; } = "";
         public static int loadedLevel { get { return scenes.IndexOf(loadedLevelName); } }
 
-        // Like Unity, a level requested during a frame is loaded when that frame ends.
+        // Like Unity, a requested level is loaded when the current (or, between frames, the next) frame ends.
         public static void LoadLevel(string name)
         {
             if (!builders.ContainsKey(name)) { Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings."); return; }
-            if (Engine.inFrame) Engine.pendingScene = name; else LoadNow(name);
+            Engine.pendingScene = name;
         }
         public static void LoadLevel(int index) { LoadLevel(index >= 0 && index < scenes.Count ? scenes[index] : "#" + index); }
         public static AsyncOperation LoadLevelAsync(string name) { LoadLevel(name); return new AsyncOperation { isDone = true }; }
@@ -162,6 +162,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in Engine.Scene().Where(g => g.transform.parent == null && !g.keepOnLoad).ToList()) Engine.DestroyNow(go);
             loadedLevelName = name;
+            Engine.pendingScene = null;
             Engine.building++;
             try { builders[name](); }
             finally { Engine.building--; }
