@@ -26,6 +26,7 @@ public static class Program
             if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
             try { Run(line.Trim()); }
             catch (Exception e) { Console.Error.WriteLine(e.GetBaseException().Message); }
+            if (Host.QuitCalled) break;
         }
     }
 
