@@ -15,6 +15,7 @@ public static class Program
     {
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         Host.Reset();
+        Application.systemLanguage = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "ru" ? SystemLanguage.Russian : SystemLanguage.English;
         Scenes.RegisterAll();
         Host.OnLog = Console.WriteLine;
         Host.OnError = Console.Error.WriteLine;

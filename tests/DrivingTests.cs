@@ -123,6 +123,8 @@ public class DrivingTests
     {
         Load("City", "Control", 1);
         MultiPlayer mp = Object.FindObjectOfType<MultiPlayer>();
+        Run("press JoinDirect");
+        Assert.False(Network.isClient);
         Run("press CreateLocal");
         Assert.Equal("Server Created!", Text("StateText"));
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("Player").Length);
@@ -273,6 +275,8 @@ public class DrivingTests
         Car car = Online();
         PhotonNetwork.HostAddRemotePlayer("Bob");
         Host.Frames(3);
+        Run("press Send");
+        Assert.Empty(All<Reply>());
         Run("type ChatInput hi all");
         Assert.Equal("hi all", car.ChatText);
         Run("press Send");
@@ -283,9 +287,6 @@ public class DrivingTests
         Host.Frames(50);
         Assert.Equal(y + 0.15f, bubbles[0].transform.position.y, 3);
         Host.Frames(160);
-        Assert.Empty(All<Reply>());
-        Run("type ChatInput ");
-        Run("press Send");
         Assert.Empty(All<Reply>());
         Assert.Empty(Host.Errors);
     }

@@ -440,9 +440,10 @@ public class GarageTests
         Assert.Equal("", g.StateText.text);
         Run("type Nick Racer");
         Assert.Equal("Racer", PlayerPrefs.GetString("Nick"));
-        Run("press Room1", "frames 1");
+        Run("press Room1", "frames 3");
         Assert.Equal("Online", Application.loadedLevelName);
         Assert.Equal("Drifters", PhotonNetwork.room.name);
+        Assert.Equal(2, Host.SceneObjects.Count(o => o.GetComponent<Car>() != null));
 
         PhotonNetwork.Disconnect();
         Run("load Garage", "frames 250", "press OnlineMode", "press Room3", "frames 1");

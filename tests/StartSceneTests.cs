@@ -162,6 +162,9 @@ public class StartSceneTests
         Assert.True(zombie.activeSelf);
         Assert.Equal("ZombieHit", zombie.GetComponent<Animation>().HostLastPlayed);
         Assert.Equal(Stats.currentaC.ToString(), Text("GameMsg"));
+        Assert.True(F("Muzzle").GetComponent<MeshRenderer>().enabled);
+        Host.Frames(1);
+        Assert.False(F("Muzzle").GetComponent<MeshRenderer>().enabled);
         while (zombie.activeSelf && Stats.shots > 0) Host.Frames(1);
         Assert.False(zombie.activeSelf);
         Assert.Equal("Headshot. +1exp", Text("GameMsg"));

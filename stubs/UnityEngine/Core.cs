@@ -172,6 +172,8 @@ namespace UnityEngine
         object waitFor;
         float resumeAt;
         internal bool done;
+        // A routine started during a frame resumes from its first yield in the next frame at the earliest.
+        internal readonly int startFrame = Engine.Frame;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; Root = routine; stack.Push(routine); }
 
@@ -256,6 +258,10 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type, true);
+            // Unity's serializer gives a script's public string fields "" rather than null.
+            if (c is MonoBehaviour)
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+                    if (f.FieldType == typeof(string) && !f.IsInitOnly && !f.IsNotSerialized && f.GetValue(c) == null) f.SetValue(c, "");
             c.owner = this;
             components.Add(c);
             Engine.Added(c);
@@ -650,9 +656,19 @@ namespace UnityEngine
             return All<MonoBehaviour>().Where(m => m.awoken && m.enabled && m.gameObject.activeInHierarchy && !m.destroyed).ToList();
         }
 
+        // Every behaviour not yet started gets its Start, also those that these Starts create.
+        static void StartPending()
+        {
+            List<MonoBehaviour> pending;
+            while ((pending = Running().Where(m => !m.started).ToList()).Count > 0)
+                foreach (MonoBehaviour mb in pending)
+                    if (!mb.started && mb.isActiveAndEnabled && !mb.destroyed) { mb.started = true; Call(mb, "Start"); }
+        }
+
         static void Each(string message)
         {
             // A behaviour created or activated during this frame gets its Start before its first message.
+            StartPending();
             foreach (MonoBehaviour mb in Running())
                 if (mb.isActiveAndEnabled && !mb.destroyed)
                 {
@@ -671,8 +687,7 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Input.BeginFrame();
             foreach (Action a in nextFrame.ToArray()) { nextFrame.Remove(a); Run(a); }
-            foreach (MonoBehaviour mb in Running())
-                if (!mb.started && mb.isActiveAndEnabled) { mb.started = true; Call(mb, "Start"); }
+            StartPending();
             if (Time.timeScale > 0f)
             {
                 Each("FixedUpdate");
@@ -680,7 +695,7 @@ namespace UnityEngine
             }
             Each("Update");
             foreach (MonoBehaviour mb in Running())
-                foreach (Coroutine c in mb.routines.ToArray()) c.Step();
+                foreach (Coroutine c in mb.routines.ToArray()) if (c.startFrame < Frame) c.Step();
             Each("LateUpdate");
             Drawn.Clear();
             InOnGUI = true;
