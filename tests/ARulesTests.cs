@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // The rules the zombie quest jobs rest on: locked passes, no duplicate notes, no shot without
-// ammunition, zombie counts.
+// ammunition, the last shot fires, zombie counts.
 public class ARulesTests
 {
     static GameObject F(string name) { return Host.FindAny(name); }
@@ -59,6 +59,20 @@ public class ARulesTests
         Assert.True(zombie.activeSelf);
         Assert.Null(zombie.GetComponent<Animation>().HostLastPlayed);
         Assert.Equal("", F("GameMsg").GetComponent<Text>().text);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void LastShotFires()
+    {
+        Scenes.Start("StartScene");
+        Host.Frames(1);
+        PlayerStats.Instance.shots = 1f;
+        PlayerStats.Instance.accuracyMax = 0f;
+        GameObject zombie = StartSceneTests.Zombie(30f);
+        Program.Run("press FireBtn");
+        Assert.Equal(0f, PlayerStats.Instance.shots);
+        Assert.False(zombie.activeSelf);
         Assert.Empty(Host.Errors);
     }
 

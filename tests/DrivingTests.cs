@@ -72,7 +72,7 @@ public class DrivingTests
     [Fact]
     public void B18_DriftScoringAndEarnings()
     {
-        Car car = Load("Drift", "Money", 100);
+        Car car = Load("Drift", "Money", 98989898);
         Assert.True(car.Drift);
         Velocity(car, 5, 3);
         Host.Frames(50);
@@ -89,7 +89,7 @@ public class DrivingTests
         Host.Frames(1);
         Run("press Leave");
         Host.Frames(1);
-        Assert.Equal(100 + earned, PlayerPrefs.GetInt("Money"));
+        Assert.Equal(98989898 + earned, PlayerPrefs.GetInt("Money"));
         Assert.Equal("Garage", Application.loadedLevelName);
         Assert.Empty(Host.Errors);
     }
@@ -113,7 +113,7 @@ public class DrivingTests
         Host.LoadScene("Japan");
         Host.Frames(2);
         Assert.True(Active("Race1"));
-        Assert.Null(Object.FindObjectOfType<MultiPlayer>().Car);
+        Assert.Same(Object.FindObjectOfType<RaceSetup>().PlayerCar, Object.FindObjectOfType<MultiPlayer>().Car);
         Assert.Equal(3, GameObject.FindGameObjectsWithTag("Bot").Length);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
@@ -178,6 +178,13 @@ public class DrivingTests
         Host.Frames(3);
         Assert.True(bot.Finish && bot.EBrake);
         Assert.Equal(car.HP + bot.HPthis, bot.HP);
+        PlayerPrefs.SetInt("Money", 500);
+        Run("key Escape");
+        Host.Frames(1);
+        Run("press Leave");
+        Host.Frames(1);
+        Assert.Equal("Garage", Application.loadedLevelName);
+        Assert.Equal(500 + car.DriftScoreAll / 10, PlayerPrefs.GetInt("Money"));
         Assert.Empty(Host.Errors);
     }
 

@@ -65,7 +65,8 @@ public class RaycastShooting : MonoBehaviour
     }
     void KillObj()
     {
-        if (PlayerStats.Instance.shots > 0)
+        // Every caller takes its shot before sending KillObj, so the last shot leaves 0.
+        if (PlayerStats.Instance.shots >= 0)
         {
             Vector3 Direction = playerCamera.TransformDirection(Vector3.forward);
             // The shot hits when the accuracy roll reaches half of accuracyMax, for example 5 or

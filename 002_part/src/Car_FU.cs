@@ -319,7 +319,7 @@ public partial class Car : MonoBehaviour
     /// </summary>
     public void SaveMoney()
     {
-        PlayerPrefs.SetInt("Money", (int)(PlayerPrefs.GetInt("Money") + DriftScoreAll / 10f));
+        PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") + (int)(DriftScoreAll / 10f));
     }
 
     /// <summary>

@@ -14,6 +14,7 @@ public class RaceSetup : MonoBehaviour
 	public virtual void Start()
 	{
 		PlayerCar = (GameObject)UnityEngine.Object.Instantiate(Cars[PlayerPrefs.GetInt("Car")], transform.position, transform.rotation);
+		UnityEngine.Object.FindObjectOfType<MultiPlayer>().Car = PlayerCar;
 		// Holds the player at the start until StartRace's 3-second wait ends.
 		PlayerCar.GetComponent<Car>().Finish = true;
 		// Bots sit 1.2, -2.4 and -1.2 units along right, with the player at 0, forming a grid 1.2
