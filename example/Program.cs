@@ -1,8 +1,10 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using EngineHost;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,6 +13,9 @@ using UnityEngine.UI;
 // standard input, one a line; prints what the screen would show. Debug.Log lines print as they come.
 public static class Program
 {
+    static readonly Dictionary<string, PhotonPlayer> remotePlayers = new Dictionary<string, PhotonPlayer>();
+    static int urlsShown;
+
     public static void Main(string[] args)
     {
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
@@ -27,8 +32,11 @@ public static class Program
             if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
             try { Run(line.Trim()); }
             catch (Exception e) { Console.Error.WriteLine(e.GetBaseException().Message); }
+            foreach (string url in Host.OpenedUrls.Skip(urlsShown)) Console.WriteLine("opened URL " + url);
+            urlsShown = Host.OpenedUrls.Count;
             if (Host.QuitCalled) break;
         }
+        PlayerPrefs.Save();
     }
 
     public static void Run(string line)
@@ -49,10 +57,22 @@ public static class Program
             case "release": Host.Release(); break;
             case "tilt": Host.Tilt(float.Parse(rest, CultureInfo.InvariantCulture)); break;
             case "type": Find(w[1]).GetComponent<InputField>().text = string.Join(" ", w.Skip(2)); break;
-            case "press": Find(rest).GetComponent<Button>().onClick.Invoke(); break;
+            case "press":
+                GameObject button = FindAll(rest).FirstOrDefault(g => g.activeInHierarchy);
+                if (button == null) throw new ArgumentException(rest + " is not on the screen");
+                button.GetComponent<Button>().onClick.Invoke();
+                break;
             case "click": Host.Click(rest); Host.Frames(1); break;
             case "set": Set(Find(w[1]).GetComponent(w[2]), w[3], string.Join(" ", w.Skip(4))); break;
-            case "show": Show(Find(rest)); break;
+            case "show": foreach (GameObject go in FindAll(rest).DefaultIfEmpty(Find(rest))) Show(go); break;
+            case "scene": Console.WriteLine(Application.loadedLevelName); break;
+            case "join": remotePlayers[rest] = PhotonNetwork.HostAddRemotePlayer(rest); break;
+            case "leave": PhotonNetwork.HostRemoveRemotePlayer(remotePlayers[rest]); remotePlayers.Remove(rest); break;
+            case "room": remotePlayers[w[3]] = PhotonNetwork.HostCreateRemoteRoom(w[1], int.Parse(w[2]), w[3]); break;
+            case "unreachable": PhotonNetwork.HostServerUnreachable = true; break;
+            case "lanleave": Network.HostRemotePlayerLeft(int.Parse(rest)); break;
+            case "platform": Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), rest, true); break;
+            case "wait": Thread.Sleep(int.Parse(rest)); break;
             case "prefs":
                 Console.WriteLine(rest + ": int " + PlayerPrefs.GetInt(rest) + ", float " + PlayerPrefs.GetFloat(rest) + ", string '" + PlayerPrefs.GetString(rest) + "'");
                 break;
@@ -63,9 +83,16 @@ public static class Program
 
     static GameObject Find(string name)
     {
-        GameObject go = Host.FindAny(name);
+        GameObject go = FindAll(name).FirstOrDefault();
         if (go == null) throw new ArgumentException("no object named " + name);
         return go;
+    }
+
+    // Every scene object of that name, or with a path "Parent/Child", every such child of an object named Parent.
+    static IEnumerable<GameObject> FindAll(string path)
+    {
+        string[] p = path.Split('/', 2);
+        return Host.SceneObjects.Where(g => g.name == p[0]).Select(g => p.Length == 1 ? g : g.transform.Find(p[1])?.gameObject).Where(g => g != null);
     }
 
     // Calls a public method as a UI event would, converting the argument to the parameter's type.
@@ -104,16 +131,17 @@ public static class Program
 
     static void Show(GameObject go)
     {
-        Console.WriteLine(go.name + (go.activeInHierarchy ? " active" : " inactive") + " at " + go.transform.position);
+        Console.WriteLine(go.name + (go.activeInHierarchy ? " active" : " inactive") + " at " + go.transform.position + " rotation " + go.transform.eulerAngles);
         foreach (Component c in go.GetComponents<Component>())
         {
-            if (c is Transform) continue;
+            if (c.GetType() == typeof(Transform)) continue;
             string values = string.Join(", ", c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)
                 .Select(f => new { f.Name, V = f.GetValue(c) })
-                .Concat(new[] { "text", "enabled", "isOn", "value", "isPlaying", "velocity" }
+                .Concat(new[] { "text", "enabled", "isOn", "value", "isPlaying", "velocity", "motorTorque", "brakeTorque", "steerAngle", "isKinematic", "sizeDelta", "sprite", "clip" }
                     .Select(n => c.GetType().GetProperty(n)).Where(p => p != null).Select(p => new { p.Name, V = p.GetValue(c) }))
-                .Where(x => x.V == null || x.V is string || x.V.GetType().IsPrimitive || x.V is Vector3 || x.V is Color || x.V.GetType().IsEnum)
-                .Select(x => x.Name + "=" + x.V));
+                .Where(x => x.V == null || x.V is string || x.V.GetType().IsPrimitive || x.V is Vector3 || x.V is Vector2 || x.V is Color || x.V.GetType().IsEnum
+                    || x.V is UnityEngine.Object || x.V is IEnumerable<string>)
+                .Select(x => x.Name + "=" + (x.V is UnityEngine.Object o ? o.name : x.V is IEnumerable<string> l ? "[" + string.Join(", ", l) + "]" : x.V)));
             Console.WriteLine("  " + c.GetType().Name + (values.Length > 0 ? ": " + values : ""));
         }
     }

@@ -112,6 +112,7 @@ public class B00GarageRulesTests
         }
         PhotonNetwork.HostServerUnreachable = false;
         g.Back();
+        Host.Frames(1);
         Program.Run("press OnlineMode");
         Program.Run("type Nick Bob");
         Assert.Equal("", g.StateText.text);

@@ -16,6 +16,9 @@ public class B17RulesTests
         return GameObject.FindGameObjectWithTag("Player").GetComponent<Car>();
     }
 
+    // The level's LAN menu shows while MultiPlayer is not connected, as after leaving a level.
+    internal static void LanMenu() { Object.FindObjectOfType<MultiPlayer>().Connected = false; Host.Frames(1); }
+
     [Fact]
     public void BrakeReversesOnlyBelowHalfSpeed_RevLimiterCutsPower()
     {
@@ -50,10 +53,12 @@ public class B17RulesTests
     public void JoinDirectIgnoresAddressesOfFiveCharactersOrLess()
     {
         City();
+        LanMenu();
         Program.Run("press CreateLocal");
         Network.Disconnect();
         Host.LoadScene("City");
         Host.Frames(2);
+        LanMenu();
         Program.Run("type IP 1.2.3");
         Program.Run("press JoinDirect");
         Assert.False(Network.isClient);

@@ -123,8 +123,7 @@ public class DrivingTests
     {
         Load("City", "Control", 1);
         MultiPlayer mp = Object.FindObjectOfType<MultiPlayer>();
-        Run("press JoinDirect");
-        Assert.False(Network.isClient);
+        B17RulesTests.LanMenu();
         Run("press CreateLocal");
         Assert.Equal("Server Created!", Text("StateText"));
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("Player").Length);
@@ -138,11 +137,12 @@ public class DrivingTests
         Host.LoadScene("City");
         Host.Frames(2);
         mp = Object.FindObjectOfType<MultiPlayer>();
-        mp.Connected = false;
-        Host.Frames(2);
+        B17RulesTests.LanMenu();
         Assert.True(Active("Menu"));
         Assert.True(Active("Room1"));
         Assert.False(Active("Room2"));
+        Run("press JoinDirect");
+        Assert.False(Network.isClient);
         Run("press Room1");
         Assert.Equal("Connected!", Text("StateText"));
         Assert.True(Network.isClient);

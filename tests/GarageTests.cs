@@ -73,7 +73,7 @@ public class GarageTests
         Run("press Buy");
         Assert.Equal(1, PlayerPrefs.GetInt("Coupe"));
         Assert.Equal(1, PlayerPrefs.GetInt("FirstCar"));
-        Run("press CarShop", "press NextCar", "frames 200");
+        Run("frames 1", "press CarShop", "frames 1", "press NextCar", "frames 200");
         Assert.Equal("Roadster", g.Car.name);
         Assert.Equal("ROADSTER", Txt(g.CarShopMenu, "CarName"));
         Assert.Equal("20000$", Txt(g.CarShopMenu, "Price"));
@@ -84,7 +84,7 @@ public class GarageTests
         Assert.Equal(1, PlayerPrefs.GetInt("Car"));
         Assert.True(g.MenuTab.activeSelf);
         Assert.False(g.CarShopMenu.activeSelf);
-        Run("press CarShop", "press PrevCar", "frames 200");
+        Run("press CarShop", "frames 1", "press PrevCar", "frames 200");
         Assert.Equal("DRIVE", Txt(g.CarShopMenu, "Buy/Text"));
         Assert.True(Shown(g.CarShopMenu, "Tune"));
         Assert.False(Shown(g.CarShopMenu, "Price"));
@@ -251,7 +251,7 @@ public class GarageTests
     {
         GarageCam g = Owner();
         g.EnterCarShop();
-        Run("press Suspension", "frames 1");
+        Run("frames 1", "press Suspension", "frames 1");
         Assert.True(g.SuspensionMenu.activeSelf);
         Assert.False(g.CarShopMenu.activeSelf);
         g.Camber.value = 5f;
@@ -289,7 +289,7 @@ public class GarageTests
         Assert.Equal(1, PlayerPrefs.GetInt("Control"));
         Assert.False(g.SettingsMenu.activeSelf);
         Assert.True(g.MenuTab.activeSelf);
-        Run("press Settings", "press Tilt");
+        Run("press Settings", "frames 1", "press Tilt");
         Assert.Equal(0, PlayerPrefs.GetInt("Control"));
         Assert.Empty(Host.Errors);
     }
@@ -394,6 +394,7 @@ public class GarageTests
     {
         GarageCam g = Owner();
         Application.platform = RuntimePlatform.Android;
+        g.FreeCashButton.gameObject.SetActive(true); // shown one time in two when the garage is online
         Run("press FreeCash", "frames 5");
         Assert.Equal(50400, Money);
         Assert.Contains("Money added!", Host.Log);
@@ -446,7 +447,7 @@ public class GarageTests
         Assert.Equal(2, Host.SceneObjects.Count(o => o.GetComponent<Car>() != null));
 
         PhotonNetwork.Disconnect();
-        Run("load Garage", "frames 250", "press OnlineMode", "press Room3", "frames 1");
+        Run("load Garage", "frames 250", "press OnlineMode", "frames 1", "press Room3", "frames 1");
         Assert.Equal("Online", Application.loadedLevelName);
         Assert.Equal("SERVER1", PhotonNetwork.room.name);
         Assert.Equal(20, PhotonNetwork.room.maxPlayers);
@@ -457,7 +458,7 @@ public class GarageTests
     public void B14_LanServer()
     {
         GarageCam g = Owner();
-        Run("press OnlineMode", "type Nick Racer", "press RoomDrift", "press CreateServer");
+        Run("press OnlineMode", "type Nick Racer", "frames 1", "press RoomDrift", "frames 1", "press CreateServer");
         Assert.Equal("Server Created!", g.StateText.text);
         MasterServer.RequestHostList("LocalGame");
         HostData host = MasterServer.PollHostList().Single();
