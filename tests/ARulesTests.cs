@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The rules the zombie quest jobs rest on: locked passes, no duplicate notes, no shot without
-// ammunition, the last shot fires, zombie counts.
+// The rules the zombie quest jobs rest on: locked passes, no shot without ammunition, the last
+// shot fires, zombie counts.
 public class ARulesTests
 {
     static GameObject F(string name) { return Host.FindAny(name); }
@@ -27,21 +27,6 @@ public class ARulesTests
         StartSceneTests.Walk("TeleportGate");
         StartSceneTests.Action();
         Assert.Equal(new Vector3(100f, 1.5f, -100f), F("Player").transform.position);
-        Assert.Empty(Host.Errors);
-    }
-
-    [Fact]
-    public void NotesAreNotDuplicated()
-    {
-        Scenes.Start("StartScene");
-        StartSceneTests.Walk("Note");
-        for (int i = 0; i < 4; i++) StartSceneTests.Action();
-        Assert.Single(PlayerStats.Instance.notes);
-        StartSceneTests.Walk("JournalPage");
-        for (int i = 0; i < 4; i++) StartSceneTests.Action();
-        Assert.Single(PlayerStats.Instance.journal);
-        // The journal block itself is appended on every use.
-        Assert.Equal(2, F("JournalText").GetComponent<Text>().text.Split("* * *").Length - 1);
         Assert.Empty(Host.Errors);
     }
 

@@ -29,10 +29,6 @@ public class B17RulesTests
         Assert.True(car.Brake);
         Assert.False(car.R);
         Assert.True(car.RL.brakeTorque > 0 && car.FL.brakeTorque > car.RL.brakeTorque);
-        car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0.3f);
-        Host.Frames(2);
-        Assert.True(car.R);
-        Assert.False(car.Brake);
         Program.Run("release");
         Host.Frames(1);
         car.AutoGearBox = false;

@@ -104,14 +104,17 @@ public class StartSceneTests
     {
         Scenes.Start("StartScene");
         Walk("Note");
-        Action();
+        for (int i = 0; i < 4; i++) Action();
         Assert.Equal(new[] { "An old well.\nThe water is dark." }, Stats.notes);
         Assert.Equal("journal_new", F("JournalBtn").GetComponent<Image>().sprite.name);
-        Action();
         Walk("JournalPage");
         Action();
         Assert.Equal(new[] { "The gate is locked. You need a key." }, Stats.journal);
         Assert.Equal("Day one.\n * * * \nThe gate needs a key.", Text("JournalText"));
+        for (int i = 0; i < 3; i++) Action();
+        Assert.Single(Stats.journal);
+        // The journal block itself is appended on every use.
+        Assert.Equal(2, Text("JournalText").Split("* * *").Length - 1);
         Assert.Empty(Host.Errors);
     }
 

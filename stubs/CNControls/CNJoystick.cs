@@ -21,14 +21,10 @@ public class CNJoystick : CNAbstractController
 {
     public float DragRadius = 100f;
 
-    // Host hooks: drag the stick by an offset from its centre, or let go of it.
+    // Host hook: drag the stick by an offset from its centre.
     public void Drag(Vector2 offset)
     {
         Axes = new Vector2(Mathf.Clamp(offset.x / DragRadius, -1f, 1f), Mathf.Clamp(offset.y / DragRadius, -1f, 1f));
     }
 
-    public void Release()
-    {
-        Axes = new Vector2(0f, 0f);
-    }
 }

@@ -18,7 +18,6 @@ public class PhotonPlayer
     public int ID { get; internal set; }
     public string NickName;
     internal PhotonPlayer(int id, string nickName) { ID = id; NickName = nickName; }
-    public bool isLocal { get { return this == PhotonNetwork.player; } }
     public override string ToString() { return "#" + ID.ToString("00") + " '" + NickName + "'"; }
 }
 

@@ -9,9 +9,8 @@ using System.Reflection;
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum Space { World, Self }
 
-    [AttributeUsage(AttributeTargets.Field)] public class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
+    [AttributeUsage(AttributeTargets.Field)] public class MultilineAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 
     public class Object
@@ -36,12 +35,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (obj != null) Engine.ScheduleDestroy(obj, Time.time + t); }
-        public static void DestroyImmediate(Object obj) { if (obj != null) Engine.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object obj)
-        {
-            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
-        }
 
         public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
@@ -67,20 +60,14 @@ namespace UnityEngine
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner.transform; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
-        public bool CompareTag(string t) { return owner.tag == t; }
+        public string tag { get { return owner.tag; } }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public Component GetComponent(string type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
 
         public void SendMessage(string method) { owner.SendMessage(method); }
-        public void SendMessage(string method, object value) { owner.SendMessage(method, value); }
         public void SendMessage(string method, SendMessageOptions options) { owner.SendMessage(method, options); }
-        public void SendMessage(string method, object value, SendMessageOptions options) { owner.SendMessage(method, value, options); }
 
         // Called on a component of an Instantiate clone after its fields were remapped.
         internal virtual void OnCloned() { }
@@ -125,13 +112,9 @@ namespace UnityEngine
         {
             MethodInfo m = Engine.Find(GetType(), methodName, value != null);
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            Coroutine c = StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null));
-            if (c != null) c.methodName = methodName;
-            return c;
+            return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null));
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in routines.ToArray()) if (c.Root == routine) c.Stop(); }
-        public void StopCoroutine(string methodName) { foreach (Coroutine c in routines.ToArray()) if (c.methodName == methodName) c.Stop(); }
         public void StopAllCoroutines() { foreach (Coroutine c in routines.ToArray()) c.Stop(); }
     }
 
@@ -155,36 +138,29 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
     }
 
     public sealed class Coroutine : YieldInstruction
     {
         readonly MonoBehaviour owner;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal readonly IEnumerator Root;
-        internal string methodName;
         object waitFor;
         float resumeAt;
         internal bool done;
         // A routine started during a frame resumes from its first yield in the next frame at the earliest.
         internal readonly int startFrame = Engine.Frame;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; Root = routine; stack.Push(routine); }
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
 
         internal void Stop() { done = true; owner.routines.Remove(this); }
 
         bool Waiting()
         {
             if (waitFor is WaitForSeconds) return Time.time < resumeAt;
-            if (waitFor is Coroutine c) return !c.done;
             if (waitFor is CustomYieldInstruction y) return y.keepWaiting;
-            if (waitFor is AsyncOperation a) return !a.isDone;
             return false;
         }
 
@@ -205,7 +181,7 @@ namespace UnityEngine
                     continue;
                 }
                 object y = stack.Peek().Current;
-                if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { stack.Push(nested); continue; }
+                if (y is IEnumerator nested) { stack.Push(nested); continue; }
                 waitFor = y;
                 if (y is WaitForSeconds w) resumeAt = Time.time + w.seconds;
                 return;
@@ -216,12 +192,10 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelfField = true, asset, keepOnLoad;
+        internal bool activeSelfField = true, asset;
         readonly Transform ownTransform;
         public string tag = "Untagged";
-        public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
         public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)))
         {
@@ -252,8 +226,6 @@ namespace UnityEngine
                 if (before[i] != tree[i].activeInHierarchy) Engine.ActiveChanged(tree[i], !before[i]);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
@@ -261,7 +233,7 @@ namespace UnityEngine
             // Unity's serializer gives a script's public string fields "" rather than null.
             if (c is MonoBehaviour)
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
-                    if (f.FieldType == typeof(string) && !f.IsInitOnly && !f.IsNotSerialized && f.GetValue(c) == null) f.SetValue(c, "");
+                    if (f.FieldType == typeof(string) && !f.IsInitOnly && f.GetValue(c) == null) f.SetValue(c, "");
             c.owner = this;
             components.Add(c);
             Engine.Added(c);
@@ -305,7 +277,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
@@ -313,7 +284,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentField;
         internal readonly List<Transform> children = new List<Transform>();
@@ -331,9 +302,7 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public int GetChildCount() { return children.Count; }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 pos = position; Quaternion rot = rotation;
@@ -354,7 +323,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) { return Find(path); }
 
         public Vector3 position
         {
@@ -366,7 +334,7 @@ namespace UnityEngine
             get { return parentField == null ? localRot : parentField.rotation * localRot; }
             set { localRot = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
         public Vector3 lossyScale
         {
             get
@@ -376,7 +344,7 @@ namespace UnityEngine
                 return new Vector3(p.x * localScl.x, p.y * localScl.y, p.z * localScl.z);
             }
         }
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
 
@@ -393,13 +361,8 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
         public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            if (relativeTo == Space.Self) localRot = localRot * Quaternion.Euler(eulers);
-            else rotation = Quaternion.Euler(eulers) * rotation;
-        }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
+        public void Rotate(Vector3 eulers) { localRot = localRot * Quaternion.Euler(eulers); }
+        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
         public void LookAt(Transform target) { LookAt(target.position); }
         public void LookAt(Vector3 worldPosition)
@@ -412,7 +375,6 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta;
-        public Vector2 anchoredPosition;
     }
 
     // The engine's own state and loop; the host drives it through EngineHost.Host.
@@ -428,7 +390,6 @@ namespace UnityEngine
         internal static readonly List<string> Drawn = new List<string>();
         internal static string Clicked;
         internal static int Frame;
-        internal static float Realtime;
         internal static event Action OnReset;
         // Answers that arrive in the next frame, as a server's would.
         internal static readonly List<Action> nextFrame = new List<Action>();
@@ -436,7 +397,7 @@ namespace UnityEngine
         internal static void ResetAll()
         {
             objects.Clear(); pendingDestroy.Clear(); Drawn.Clear(); nextFrame.Clear();
-            building = 0; inFrame = false; pendingScene = null; InOnGUI = false; Clicked = null; Frame = 0; Realtime = 0f;
+            building = 0; inFrame = false; pendingScene = null; InOnGUI = false; Clicked = null; Frame = 0;
             OnReset?.Invoke();
         }
 
@@ -550,7 +511,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<Component> copies)
         {
-            GameObject go = new GameObject(src.name, src.transform is RectTransform) { tag = src.tag, layer = src.layer };
+            GameObject go = new GameObject(src.name, src.transform is RectTransform) { tag = src.tag };
             go.activeSelfField = src.activeSelfField;
             map[src] = go;
             map[src.transform] = go.transform;
@@ -558,7 +519,7 @@ namespace UnityEngine
             go.transform.localPosition = src.transform.localPosition;
             go.transform.localRotation = src.transform.localRotation;
             go.transform.localScale = src.transform.localScale;
-            if (src.transform is RectTransform r) { ((RectTransform)go.transform).sizeDelta = r.sizeDelta; ((RectTransform)go.transform).anchoredPosition = r.anchoredPosition; }
+            if (src.transform is RectTransform r) { ((RectTransform)go.transform).sizeDelta = r.sizeDelta; }
             foreach (Component c in src.components.ToArray())
             {
                 if (c is Transform || c.destroyed) continue;
@@ -593,12 +554,6 @@ namespace UnityEngine
                     Array copy = (Array)a.Clone();
                     for (int i = 0; i < copy.Length; i++)
                         if (copy.GetValue(i) is Object e && map.TryGetValue(e, out Object me)) copy.SetValue(me, i);
-                    f.SetValue(c, copy);
-                }
-                else if (v is IList l && !(v is Array) && v.GetType().IsGenericType && typeof(Object).IsAssignableFrom(v.GetType().GetGenericArguments()[0]))
-                {
-                    IList copy = (IList)Activator.CreateInstance(v.GetType());
-                    foreach (object e in l) copy.Add(e is Object eo && map.TryGetValue(eo, out Object me) ? me : e);
                     f.SetValue(c, copy);
                 }
             }
@@ -682,7 +637,6 @@ namespace UnityEngine
         {
             inFrame = true;
             Frame++;
-            Realtime += 0.02f;
             Time.deltaTime = 0.02f * Time.timeScale;
             Time.time += Time.deltaTime;
             Input.BeginFrame();

@@ -45,12 +45,11 @@ namespace EngineHost
         public static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Step(); }
 
         public static void PressKey(KeyCode key) { Input.pressed.Add(key); }
-        public static void HoldKey(KeyCode key, bool held) { if (held) Input.held.Add(key); else Input.held.Remove(key); }
         public static void SetAxis(string name, float value) { Input.axes[name] = value; }
         public static void Tilt(float x) { Input.acceleration = new Vector3(x, Input.acceleration.y, Input.acceleration.z); }
 
         // Touches: a new touch begins at a screen point; Release ends every touch in the next frame.
-        public static void Touch(Vector2 position) { Input.touchList.Add(new UnityEngine.Touch { fingerId = Input.touchList.Count, position = position, phase = TouchPhase.Began }); }
+        public static void Touch(Vector2 position) { Input.touchList.Add(new UnityEngine.Touch { position = position, phase = TouchPhase.Began }); }
         public static void Release()
         {
             for (int i = 0; i < Input.touchList.Count; i++) { UnityEngine.Touch t = Input.touchList[i]; t.phase = TouchPhase.Ended; Input.touchList[i] = t; }

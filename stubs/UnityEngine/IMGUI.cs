@@ -11,8 +11,6 @@ namespace UnityEngine
 
     public static class GUI
     {
-        static GUISkin current;
-
         public static Color contentColor;
 
         static GUI()
@@ -23,18 +21,12 @@ namespace UnityEngine
 
         static void Reset()
         {
-            current = null;
             contentColor = Color.white;
         }
 
         public static GUISkin skin
         {
-            get => current;
-            set
-            {
-                Check();
-                current = value;
-            }
+            set => Check();
         }
 
         public static void DrawTexture(Rect position, Texture image)

@@ -37,8 +37,6 @@ namespace UnityEngine
                 Vector3 v = rb.velocity * dt;
                 RigidbodyConstraints k = rb.constraints;
                 if ((k & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0f;
-                if ((k & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0f;
-                if ((k & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f;
                 rb.transform.position = rb.transform.position + v;
             }
             List<Collider> all = Live();
@@ -170,7 +168,7 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationY = 32, FreezeRotation = 112
+        None = 0, FreezePositionX = 2, FreezeRotationY = 32, FreezeRotation = 112
     }
 
     public class Rigidbody : Component
@@ -181,7 +179,6 @@ namespace UnityEngine
         public RigidbodyConstraints constraints { get; set; }
         public bool freezeRotation
         {
-            get { return (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; }
             set { constraints = value ? constraints | RigidbodyConstraints.FreezeRotation : constraints & ~RigidbodyConstraints.FreezeRotation; }
         }
     }

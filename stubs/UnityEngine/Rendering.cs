@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum LightShadows { None, Hard, Soft }
+    public enum LightShadows { None, Hard }
 
     public class Light : Behaviour
     {
@@ -50,10 +50,9 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f, pitch = 1f, minDistance = 1f;
-        public bool loop;
         float endTime = -1f;
 
-        // Loop keeps a played clip going; otherwise playing lasts the clip's length in scaled time.
+        // Playing lasts the clip's length in scaled time.
         public bool isPlaying => isActiveAndEnabled && Time.time < endTime;
 
         public void Play()
@@ -62,7 +61,7 @@ namespace UnityEngine
             {
                 return;
             }
-            endTime = loop ? float.PositiveInfinity : Time.time + clip.length;
+            endTime = Time.time + clip.length;
         }
 
         public void PlayOneShot(AudioClip shot, float volumeScale)
@@ -89,7 +88,6 @@ namespace UnityEngine
     {
         Dictionary<string, AnimationClip> states = new Dictionary<string, AnimationClip>();
         string current;
-        float endTime;
 
         // Host/tests: the name of the state last started by Play.
         public string HostLastPlayed => current;
@@ -104,11 +102,8 @@ namespace UnityEngine
                 return false;
             }
             current = animation;
-            endTime = Time.time + c.length;
             return true;
         }
-
-        public bool IsPlaying(string name) => current == name && Time.time < endTime;
 
         internal override void OnCloned()
         {
@@ -153,7 +148,6 @@ namespace UnityEngine
         // Host sets these when building; scripts read the per-renderer copies through material(s).
         public Material[] sharedMaterials
         {
-            get => (Material[])shared.Clone();
             set
             {
                 shared = (Material[])value.Clone();
@@ -208,10 +202,7 @@ namespace UnityEngine
     {
         public float startSpeed = 5f;
 
-        // Host/tests: how many particles Emit has produced in total.
-        public int HostEmitted { get; private set; }
-
-        public void Emit(int count) => HostEmitted += System.Math.Max(0, count);
+        public void Emit(int count) { }
     }
 
     public class Projector : Behaviour

@@ -8,16 +8,14 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Backspace, Tab, Return, Escape, Space, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, UpArrow, DownArrow, RightArrow, LeftArrow, Mouse0, Mouse1, Mouse2 }
+    public enum KeyCode { Escape, E, Mouse0, Mouse1 }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum RuntimePlatform { WindowsPlayer, LinuxPlayer, OSXPlayer, Android, IPhonePlayer, WindowsEditor }
-    public enum SystemLanguage { English, Russian, German, French, Spanish, Unknown }
+    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
+    public enum SystemLanguage { English, Russian }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
     }
 
@@ -26,9 +24,6 @@ namespace UnityEngine
         public static float deltaTime;
         public static float time;
         public static float timeScale = 1f;
-        public static float fixedDeltaTime { get { return 0.02f; } }
-        public static float realtimeSinceStartup { get { return Engine.Realtime; } }
-        public static int frameCount { get { return Engine.Frame; } }
     }
 
     public static class Screen
@@ -39,16 +34,14 @@ namespace UnityEngine
 
     public static class Input
     {
-        internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), held = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         internal static readonly List<Touch> touchList = new List<Touch>();
         public static Vector3 acceleration;
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return down.Contains(key) || held.Contains(key); }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
         public static Touch[] touches { get { return touchList.ToArray(); } }
-        public static int touchCount { get { return touchList.Count; } }
 
         internal static void BeginFrame() { down.UnionWith(pressed); pressed.Clear(); }
 
@@ -57,10 +50,10 @@ namespace UnityEngine
         {
             down.Clear();
             touchList.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
-            for (int i = 0; i < touchList.Count; i++) { Touch t = touchList[i]; t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; touchList[i] = t; }
+            for (int i = 0; i < touchList.Count; i++) { Touch t = touchList[i]; t.phase = TouchPhase.Stationary; touchList[i] = t; }
         }
 
-        internal static void Reset() { pressed.Clear(); down.Clear(); held.Clear(); axes.Clear(); touchList.Clear(); acceleration = Vector3.zero; }
+        internal static void Reset() { pressed.Clear(); down.Clear(); axes.Clear(); touchList.Clear(); acceleration = Vector3.zero; }
     }
 
     public static class Debug
@@ -76,7 +69,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text;
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text ?? ""); } }
     }
 
     public static class Resources
@@ -111,9 +103,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { values[key] = value; }
         public static void SetFloat(string key, float value) { values[key] = value; }
         public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
-        public static void DeleteAll() { values.Clear(); }
 
         // Writes "key<TAB>type<TAB>value" lines to the file the host names; without one it keeps them in memory.
         public static void Save()
@@ -145,7 +134,6 @@ namespace UnityEngine
         public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
         public static SystemLanguage systemLanguage = SystemLanguage.English;
         public static string loadedLevelName { get; private set; } = "";
-        public static int loadedLevel { get { return scenes.IndexOf(loadedLevelName); } }
 
         // Like Unity, a requested level is loaded when the current (or, between frames, the next) frame ends.
         public static void LoadLevel(string name)
@@ -160,7 +148,7 @@ namespace UnityEngine
 
         internal static void LoadNow(string name)
         {
-            foreach (GameObject go in Engine.Scene().Where(g => g.transform.parent == null && !g.keepOnLoad).ToList()) Engine.DestroyNow(go);
+            foreach (GameObject go in Engine.Scene().Where(g => g.transform.parent == null).ToList()) Engine.DestroyNow(go);
             loadedLevelName = name;
             Engine.pendingScene = null;
             Engine.building++;

@@ -47,15 +47,10 @@ namespace UnityScript.Scripting
         public static object Eval(EvaluationContext context, string code)
         {
             IEvaluationDomainProvider provider = context.ScriptContainer;
-            ScriptOptions options = ScriptOptions.Default;
-            if (provider == null)
-            {
-                return CSharpScript.EvaluateAsync(code, options).GetAwaiter().GetResult();
-            }
-            Assembly[] refs = provider.GetAssemblyReferences() ?? new Assembly[0];
-            string[] imports = (provider.GetImports() ?? new string[0])
+            Assembly[] refs = provider.GetAssemblyReferences();
+            string[] imports = provider.GetImports()
                 .Where(ns => refs.Any(a => a.GetTypes().Any(t => t.Namespace == ns))).ToArray();
-            options = options.AddReferences(refs).AddImports(imports);
+            ScriptOptions options = ScriptOptions.Default.AddReferences(refs).AddImports(imports);
             EvaluationDomain domain = provider.GetEvaluationDomain();
             domain.State = domain.State == null
                 ? CSharpScript.RunAsync(code, options, provider, provider.GetType()).GetAwaiter().GetResult()
