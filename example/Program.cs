@@ -64,7 +64,7 @@ public static class Program
                 break;
             case "click": Host.Click(rest); Host.Frames(1); break;
             case "set": Set(Find(w[1]).GetComponent(w[2]), w[3], string.Join(" ", w.Skip(4))); break;
-            case "show": foreach (GameObject go in FindAll(rest).DefaultIfEmpty(Find(rest))) Show(go); break;
+            case "show": foreach (GameObject go in FindAll(rest)) Show(go); break;
             case "scene": Console.WriteLine(Application.loadedLevelName); break;
             case "join": remotePlayers[rest] = PhotonNetwork.HostAddRemotePlayer(rest); break;
             case "leave": PhotonNetwork.HostRemoveRemotePlayer(remotePlayers[rest]); remotePlayers.Remove(rest); break;
@@ -81,18 +81,15 @@ public static class Program
         }
     }
 
-    static GameObject Find(string name)
-    {
-        GameObject go = FindAll(name).FirstOrDefault();
-        if (go == null) throw new ArgumentException("no object named " + name);
-        return go;
-    }
+    static GameObject Find(string name) { return FindAll(name)[0]; }
 
     // Every scene object of that name, or with a path "Parent/Child", every such child of an object named Parent.
-    static IEnumerable<GameObject> FindAll(string path)
+    static GameObject[] FindAll(string path)
     {
         string[] p = path.Split('/', 2);
-        return Host.SceneObjects.Where(g => g.name == p[0]).Select(g => p.Length == 1 ? g : g.transform.Find(p[1])?.gameObject).Where(g => g != null);
+        GameObject[] found = Host.SceneObjects.Where(g => g.name == p[0]).Select(g => p.Length == 1 ? g : g.transform.Find(p[1])?.gameObject).Where(g => g != null).ToArray();
+        if (found.Length == 0) throw new ArgumentException("no object named " + path);
+        return found;
     }
 
     // Calls a public method as a UI event would, converting the argument to the parameter's type.

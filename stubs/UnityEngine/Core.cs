@@ -625,11 +625,7 @@ namespace UnityEngine
             // A behaviour created or activated during this frame gets its Start before its first message.
             StartPending();
             foreach (MonoBehaviour mb in Running())
-                if (mb.isActiveAndEnabled && !mb.destroyed)
-                {
-                    if (!mb.started) { mb.started = true; Call(mb, "Start"); }
-                    Call(mb, message);
-                }
+                if (mb.isActiveAndEnabled && !mb.destroyed) Call(mb, message);
         }
 
         // One frame of the player loop with a fixed step of 0.02 s.
@@ -641,7 +637,6 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Input.BeginFrame();
             foreach (Action a in nextFrame.ToArray()) { nextFrame.Remove(a); Run(a); }
-            StartPending();
             if (Time.timeScale > 0f)
             {
                 Each("FixedUpdate");
