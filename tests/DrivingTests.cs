@@ -155,7 +155,10 @@ public class DrivingTests
     [Fact]
     public void B21_RaceAgainstBots()
     {
-        Car car = Load("City", "Race", 1);
+        Car car = Load("City", "Race", 1, "Car", 1, "RoadsterRB", 2);
+        Assert.True(car.transform.Find("BodyKit/R2").gameObject.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("RoadsterNewCar"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Roadster(Clone)NewCar"));
         Bot bot = All<Bot>().First();
         Assert.True(car.Finish && bot.Finish);
         Host.Frames(160);

@@ -14,6 +14,7 @@ public class RaceSetup : MonoBehaviour
 	public virtual void Start()
 	{
 		PlayerCar = (GameObject)UnityEngine.Object.Instantiate(Cars[PlayerPrefs.GetInt("Car")], transform.position, transform.rotation);
+		PlayerCar.name = Cars[PlayerPrefs.GetInt("Car")].name;
 		UnityEngine.Object.FindObjectOfType<MultiPlayer>().Car = PlayerCar;
 		// Holds the player at the start until StartRace's 3-second wait ends.
 		PlayerCar.GetComponent<Car>().Finish = true;
