@@ -27,6 +27,11 @@ public class ARulesTests
         StartSceneTests.Walk("TeleportGate");
         StartSceneTests.Action();
         Assert.Equal(new Vector3(100f, 1.5f, -100f), F("Player").transform.position);
+        // Passing leaves other objects' texts as they were.
+        StartSceneTests.Walk("Well");
+        StartSceneTests.Action();
+        StartSceneTests.Action();
+        Assert.Equal("An old well.\nThe water is dark.", Msg);
         Assert.Empty(Host.Errors);
     }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using EngineHost;
 using UnityEngine;
 using UnityEngine.UI;
@@ -84,6 +85,11 @@ public class StartSceneTests
     public void A04_FellTree()
     {
         Scenes.Start("StartScene");
+        // Tried first without the axe: the tree stands, and its timer lets a later try run in full.
+        Walk("ScotsPine");
+        Action();
+        Host.Frames(351);
+        Assert.Null(F("ScotsPine").GetComponent<Animation>().HostLastPlayed);
         Walk("item_axe");
         Action();
         Action();
@@ -335,6 +341,7 @@ public class StartSceneTests
         Scenes.Start("StartScene");
         Host.Frames(1);
         Walk("ZGenerator");
+        Host.Frames(20);
         Assert.Equal(3, ActiveZombies());
         Assert.All(Host.SceneObjects.Where(g => g.name == "Zombie(Clone)" && g.activeSelf),
             z => Assert.True(Vector3.Distance(z.transform.position, F("ZGenerator").transform.position) > 50f));
@@ -343,6 +350,11 @@ public class StartSceneTests
         Host.Frames(255);
         Assert.Equal(9, ActiveZombies());
         Assert.Empty(Host.Errors);
+        // With no point outside innerRadius it tries again each frame while the game runs on.
+        Scenes.Start("StartScene");
+        F("ZGenerator").GetComponent<ZGenerator>().innerRadius = 1000f;
+        Assert.True(Task.Run(() => { Walk("ZGenerator"); Host.Frames(5); }).Wait(5000));
+        Assert.Equal(0, ActiveZombies());
     }
 
     [Fact]
@@ -357,6 +369,11 @@ public class StartSceneTests
         Program.Run("send ZombieGenerator SetActive false");
         Host.Frames(500);
         Assert.Equal(2, ActiveZombies());
+        // With no spread every point after the first repeats the last one: no more enemies, and
+        // the game runs on.
+        F("ZombieGenerator").GetComponent<ZombieGenerator>().riseRadius = 0f;
+        Assert.True(Task.Run(() => { Program.Run("send ZombieGenerator SetActive true"); Host.Frames(110); }).Wait(5000));
+        Assert.Equal(3, ActiveZombies());
         Assert.Empty(Host.Errors);
     }
 
@@ -383,7 +400,7 @@ public class StartSceneTests
         Walk("LODHouse2");
         Assert.False(mesh.enabled);
         Assert.True(F("LODHouse2").GetComponent<MeshRenderer>().enabled);
-        Assert.Equal(2, F("LODHouse1").GetComponents<BoxCollider>().Length);
+        Assert.Single(F("LODHouse1").GetComponents<BoxCollider>());
         Assert.Empty(Host.Errors);
     }
 

@@ -133,12 +133,14 @@ public class GuiController : MonoBehaviour
 	}	
 	
 	/// <summary>
-	/// Joysticks are hidden by disabling their Canvas, not the object, so they stay active.
+	/// Joysticks are shown again whether Deactivate2 hid the object or Deactivate3 its Canvas.
 	/// </summary>
 	public void Activate3 ()
 	{
 		
 		
+		RCNJoystick.SetActive (true);
+		LCNJoystick.SetActive (true);
 		RCNJoystick.GetComponent<Canvas>().enabled = true;
 		LCNJoystick.GetComponent<Canvas>().enabled = true;
 		CNBtnSettings.SetActive (true);

@@ -22,6 +22,7 @@ public class IncPlayerStats : MonoBehaviour {
 	/// </summary>
 	void incPlayerStats()
 	{
+		infoString = string.Empty;
 		if(addHealth > 0f)
 		{
 			PlayerStats.Instance.health += addHealth;
@@ -38,8 +39,7 @@ public class IncPlayerStats : MonoBehaviour {
 			infoString += LanguageManager.Instance.Get("Journal/JExp") + ": +" + addExp + " ";
 		}
 
-        // infoString is never cleared after sending, so a second call repeats earlier lines ahead
-        // of the new ones.
+        // infoString is cleared at the start of each call, so it reports only this call's gains.
         gObject.SendMessage("Critical", infoString);
 	}
 }

@@ -13,6 +13,7 @@ public class LOD : MonoBehaviour
 		_collider = this.gameObject.AddComponent<BoxCollider> ();
 		Debug.Log("l");
 		_collider.size = new Vector3(distance, distance, distance);
+		_collider.isTrigger = true;
 	}
 	void OnTriggerEnter(Collider _collider)
 	{

@@ -64,9 +64,8 @@ public class PlayerMove : MonoBehaviour {
 					
 					PlayerStats.Instance.tempTransform = player.transform.position;
 					player.transform.position=reference.transform.position;
-					// Clears text on whichever ObjectInformation woke last, not one tied to this
-					// point.
-					ObjectInformation.Instance.infoString=string.Empty;
+					// Clears this point's own text, which only told of the missing item.
+					infoString=string.Empty;
 				}
 				else
 				{ //Показыаем информацию о том для передвижения необходим определенный предмет

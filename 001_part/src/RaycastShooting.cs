@@ -62,6 +62,11 @@ public class RaycastShooting : MonoBehaviour
                 crosshairText.color = textColor1;
             }
         }
+        else
+        {
+            crosshairText.text = string.Empty;
+            crosshairText.color = textColor1;
+        }
     }
     void KillObj()
     {

@@ -52,7 +52,7 @@ public class ScotsPineFall : MonoBehaviour {
         Debug.Log ("ScotsPine");
 
         // For each matching item the fall animation plays and interaction is switched off; the
-        // message and timer start only once, guarded by counter.
+        // message and timer start only once until the timer ends, guarded by counter.
         foreach (string nameObject in itemsToPass) {
         if (nameObject != null && PlayerStats.Instance.items.Contains(nameObject)) {
                 anim.Play(fallDown.name);
@@ -87,5 +87,6 @@ public class ScotsPineFall : MonoBehaviour {
         ((Canvas) this.LCNJoystick.GetComponent("Canvas")).enabled = true;
         ScotsPineFall.BtnSettings.SetActive(true);
         ScotsPineFall.BtnJournal.SetActive(true);
+        counter = 0;
 	}
 }

@@ -40,8 +40,8 @@ public class ZGenerator : MonoBehaviour
         while (wavesCounter < waves)
         {
             counter = 0;
-            // Retries random points until enemyAmount valid ones are found; with no reachable spot
-            // in the ring this loop never yields.
+            // Retries random points until enemyAmount valid ones are found, one try a frame after
+            // a miss.
             while(counter < enemyAmount)
             {
                 // Picks a point in a square of side 2 times riseRadius around the generator at its
@@ -51,7 +51,7 @@ public class ZGenerator : MonoBehaviour
                 // from the centre.
                 if (NavMesh.SamplePosition(enemyLocation, out hit, 10.0f, 1) && Vector3.Distance(enemyLocation, transform.position) > innerRadius)
                 {
-                    zList[enemyCounter].transform.position = enemyLocation;
+                    zList[enemyCounter].transform.position = hit.position;
                     zList[enemyCounter].transform.rotation = transform.rotation;
                     zList[enemyCounter].SetActive(true);
                     Debug.Log("Generated...");
@@ -60,6 +60,7 @@ public class ZGenerator : MonoBehaviour
                 } else
                 {
                     Debug.Log("Not generated...");
+                    yield return null;
                 }
             }
             wavesCounter++;

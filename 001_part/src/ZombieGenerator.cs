@@ -39,14 +39,15 @@ public class ZombieGenerator : MonoBehaviour
             // Overwrites the sphere sample; only this square offset of 0 to riseRadius on x and z
             // is used.
             this.randomDirection = new Vector3(transform.position.x + Random.Range(0f, riseRadius), transform.position.y, transform.position.z + Random.Range(0f, riseRadius));
-            if (randomDirection != this.locationV & randomDirection != player.transform.position) {
-                // The result of the sample is ignored, so if nothing is found the enemy goes to
-                // whatever hit position is stored.
-                NavMesh.SamplePosition(randomDirection, out hit, this.walkRadius, 1);
+            // An enemy is placed only where the sample finds the navmesh; otherwise it tries again
+            // next frame.
+            if (randomDirection != this.locationV & randomDirection != player.transform.position && NavMesh.SamplePosition(randomDirection, out hit, this.walkRadius, 1)) {
                 finalObject = Instantiate(_gameObject) as GameObject;
 				finalObject.transform.position = hit.position;
 				yield return new WaitForSeconds(delay);
                 limitCounter += 1;
+            } else {
+                yield return null;
             }
         }
         yield return null;

@@ -218,12 +218,11 @@ public static partial class Scenes
         zombies.delay = 2f;
         zombies.limit = 3;
 
-        // LOD: a mesh shown only while something is inside its trigger box.
+        // LOD: a mesh shown only while something is inside the trigger box LOD adds.
         foreach (float z in new[] { 0f, 100f })
         {
             GameObject lod = Obj("LODHouse" + (z == 0f ? 1 : 2), null, new Vector3(-300f, 1.5f, z));
             lod.AddComponent<MeshRenderer>().enabled = false;
-            Box(lod, new Vector3(50f, 50f, 50f), true);
             lod.AddComponent<LOD>();
         }
         Box(Obj("GarageGate", null, new Vector3(300f, 1.5f, 300f)), new Vector3(4f, 4f, 4f), true).gameObject.AddComponent<GarageGateTrigger>();
