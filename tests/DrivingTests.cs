@@ -155,6 +155,14 @@ public class DrivingTests
     [Fact]
     public void B21_RaceAgainstBots()
     {
+        // A race in a level without the touch controls runs without them.
+        Host.Reset();
+        Scenes.RegisterAll();
+        PlayerPrefs.SetInt("Race", 1);
+        Host.LoadScene("City");
+        GameObject.Find("EBrakeUI").SetActive(false);
+        Host.Frames(3);
+        Assert.Empty(Host.Errors);
         Car car = Load("City", "Race", 1, "Car", 1, "RoadsterRB", 2);
         Assert.True(car.transform.Find("BodyKit/R2").gameObject.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("RoadsterNewCar"));
@@ -167,6 +175,16 @@ public class DrivingTests
         Assert.True(bot.Gas);
         Assert.Equal("WP0", bot.Target.name);
         Assert.True(bot.RL.motorTorque > 0);
+        // At full revs and the top gear's speed the limiter cuts drive and brakes.
+        bot.G = bot.Gears.Length - 1;
+        Velocity(bot, 0, -80);
+        bool limited = false;
+        for (int i = 0; i < 60; i++)
+        {
+            Host.Frames(1);
+            limited |= bot.CurrentHP == 0 && bot.Brakes == 200;
+        }
+        Assert.True(limited);
         bot.transform.position = GameObject.Find("WP0").transform.position;
         Host.Frames(2);
         Assert.Equal("WP1", bot.Target.name);

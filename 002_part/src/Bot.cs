@@ -152,7 +152,7 @@ public class Bot : MonoBehaviour
         this.Speed = UnityEngine.Mathf.Round((GetComponent<Rigidbody>() as Rigidbody).velocity.magnitude * 8);
         this.localVel = (this.transform.InverseTransformDirection((GetComponent<Rigidbody>() as Rigidbody).velocity));
         (FL as WheelCollider).steerAngle = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.Lerp((FL as WheelCollider).steerAngle, (float)this.Angle * (float)this.MaxAngle, (float)0.10f), (float)(-this.MaxAngle), (float)this.MaxAngle);
-        (FR as WheelCollider).steerAngle = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.Lerp((FL as WheelCollider).steerAngle, (float)this.Angle * (float)this.MaxAngle, (float)0.10f), (float)(-this.MaxAngle), (float)this.MaxAngle);
+        (FR as WheelCollider).steerAngle = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.Lerp((FR as WheelCollider).steerAngle, (float)this.Angle * (float)this.MaxAngle, (float)0.10f), (float)(-this.MaxAngle), (float)this.MaxAngle);
         // While a shift coroutine runs, the engine is decoupled: no motor torque on any wheel, and
         // the pitch drops toward idle. brakeTorque is not written, so the values from the previous
         // step stay.
@@ -177,11 +177,6 @@ public class Bot : MonoBehaviour
             (FR as WheelCollider).brakeTorque = this.Brakes * (1 - (float)this.BrakeWheelsFR);
             (RL as WheelCollider).brakeTorque = this.Brakes * (float)this.BrakeWheelsFR;
             (RR as WheelCollider).brakeTorque = this.Brakes * (float)this.BrakeWheelsFR;
-            // Pitch is capped by snapping it back to 0.85 once it reaches 0.99.
-            if((GetComponent<AudioSource>() as AudioSource).pitch >= (float)0.990f)
-            {
-                (GetComponent<AudioSource>() as AudioSource).pitch = 0.85f;
-            }
             if((GetComponent<AudioSource>() as AudioSource).pitch >= (float)0.990f && this.Speed >= this.Gears[this.G])
             {
                 // At the top of a gear's speed, drive is cut and 200 brake torque is queued for
@@ -255,6 +250,12 @@ public class Bot : MonoBehaviour
                         }
                     }
                 }
+            }
+            // Pitch is capped by snapping it back to 0.85 once it reaches 0.99, after the limiter
+            // above has seen it.
+            if((GetComponent<AudioSource>() as AudioSource).pitch >= (float)0.990f)
+            {
+                (GetComponent<AudioSource>() as AudioSource).pitch = 0.85f;
             }
         }
         // Shifts only start when no shift is running. Each coroutine sets Clutch before its first

@@ -521,7 +521,8 @@ public partial class Car : MonoBehaviour
     {
         if (MyCar)
         {
-            if (!Garage)
+            // Start finds no touch controls in a scene without them, and then none are read.
+            if (!Garage && EBrakeUI != null)
             {
                 // Left and right only reset to 0 when the ending touch is not also over the
                 // opposite button, so lifting one finger does not cancel a turn held with the

@@ -69,9 +69,8 @@ public partial class Car : MonoBehaviour
             if (!Garage)
             {
                 FL.steerAngle = Mathf.Clamp(Mathf.Lerp(FL.steerAngle, Angle, 0.21f), -MaxAngle, MaxAngle);
-                // FR follows FL's already-smoothed angle, so both front wheels end up with the
-                // same angle.
-                FR.steerAngle = Mathf.Clamp(Mathf.Lerp(FL.steerAngle, Angle, 0.21f), -MaxAngle, MaxAngle);
+                // FR eases from its own angle, the same way as FL.
+                FR.steerAngle = Mathf.Clamp(Mathf.Lerp(FR.steerAngle, Angle, 0.21f), -MaxAngle, MaxAngle);
             }
             // While a gear change is under way, drive torque is cut and the engine sound falls
             // toward idle.
@@ -198,7 +197,7 @@ public partial class Car : MonoBehaviour
                 GameObject.Find("ScoreBank").GetComponent<Text>().text = "+" + (DriftScoreAll / 10f).ToString("F0") + " $";
                 // Counts as drifting when either rear wheel slips sideways by more than 0.45. If
                 // neither rear wheel touches the ground, the drift state is left as it was.
-                if (RL.GetGroundHit(out hitRL) || RR.GetGroundHit(out hitRR))
+                if (RL.GetGroundHit(out hitRL) | RR.GetGroundHit(out hitRR))
                     if (Mathf.Abs(hitRL.sidewaysSlip) > 0.45f || Mathf.Abs(hitRR.sidewaysSlip) > 0.45f)
                         Drifting = true;
                     else
