@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading.Tasks;
+using System.Threading;
 using EngineHost;
 using UnityEngine;
 using UnityEngine.UI;
@@ -26,6 +26,8 @@ public class StartSceneTests
         return zombie;
     }
     static void Near(Vector3 expected, Vector3 actual) { Assert.True(Vector3.Distance(expected, actual) < 0.01f, actual.ToString()); }
+    // Runs frames on a thread of their own and tells whether they end within 5 s, not hang.
+    static bool Ends(ThreadStart frames) { Thread t = new Thread(frames) { IsBackground = true }; t.Start(); return t.Join(5000); }
     internal static int ActiveZombies() { return Host.SceneObjects.Count(g => g.name == "Zombie(Clone)" && g.activeSelf); }
 
     [Fact]
@@ -353,7 +355,7 @@ public class StartSceneTests
         // With no point outside innerRadius it tries again each frame while the game runs on.
         Scenes.Start("StartScene");
         F("ZGenerator").GetComponent<ZGenerator>().innerRadius = 1000f;
-        Assert.True(Task.Run(() => { Walk("ZGenerator"); Host.Frames(5); }).Wait(5000));
+        Assert.True(Ends(() => { Walk("ZGenerator"); Host.Frames(5); }));
         Assert.Equal(0, ActiveZombies());
     }
 
@@ -372,7 +374,7 @@ public class StartSceneTests
         // With no spread every point after the first repeats the last one: no more enemies, and
         // the game runs on.
         F("ZombieGenerator").GetComponent<ZombieGenerator>().riseRadius = 0f;
-        Assert.True(Task.Run(() => { Program.Run("send ZombieGenerator SetActive true"); Host.Frames(110); }).Wait(5000));
+        Assert.True(Ends(() => { Program.Run("send ZombieGenerator SetActive true"); Host.Frames(110); }));
         Assert.Equal(3, ActiveZombies());
         Assert.Empty(Host.Errors);
     }
