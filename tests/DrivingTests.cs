@@ -11,6 +11,14 @@ public class DrivingTests
     // Loads a level with the given PlayerPrefs (key, value pairs) and runs a few frames.
     static Car Load(string scene, params object[] prefs)
     {
+        Open(scene, prefs);
+        Host.Frames(3);
+        return Mine();
+    }
+
+    // Loads a level with the given PlayerPrefs, before its first frame.
+    static void Open(string scene, params object[] prefs)
+    {
         Host.Reset();
         Scenes.RegisterAll();
         for (int i = 0; i < prefs.Length; i += 2)
@@ -18,8 +26,6 @@ public class DrivingTests
             else if (prefs[i + 1] is float f) PlayerPrefs.SetFloat((string)prefs[i], f);
             else PlayerPrefs.SetInt((string)prefs[i], (int)prefs[i + 1]);
         Host.LoadScene(scene);
-        Host.Frames(3);
-        return Mine();
     }
 
     static Car Mine() { return All<Car>().FirstOrDefault(c => c.MyCar); }
@@ -156,10 +162,7 @@ public class DrivingTests
     public void B21_RaceAgainstBots()
     {
         // A race in a level without the touch controls runs without them.
-        Host.Reset();
-        Scenes.RegisterAll();
-        PlayerPrefs.SetInt("Race", 1);
-        Host.LoadScene("City");
+        Open("City", "Race", 1);
         GameObject.Find("EBrakeUI").SetActive(false);
         Host.Frames(3);
         Assert.Empty(Host.Errors);
