@@ -15,9 +15,9 @@ public class Bot : MonoBehaviour
     /// </summary>
     public Bot()
     {
-        this.DriveWheelsFR = (float)1;
+        this.DriveWheelsFR = 1;
         this.BrakeWheelsFR = 0.30f;
-        this.ShiftTime = (float)0.2;
+        this.ShiftTime = 0.2f;
     }
     public  virtual  void Start()
     {
@@ -66,24 +66,24 @@ public class Bot : MonoBehaviour
             // 30 the divisor is 45, so y = 30 gives Angle 0.67, a 20° steer target.
             if(this.Pilot.transform.localEulerAngles.y < 120)
             {
-                this.Angle = this.Pilot.transform.localEulerAngles.y / ((float)this.MaxAngle * 1.50f);
+                this.Angle = this.Pilot.transform.localEulerAngles.y / (this.MaxAngle * 1.50f);
             }
             // Above 240 is a bearing to the left, taken as a negative angle. For example, y = 330
             // gives -(30)/45 = -0.67.
             if(this.Pilot.transform.localEulerAngles.y > 240)
             {
-                this.Angle = -(360 - this.Pilot.transform.localEulerAngles.y) / ((float)this.MaxAngle * 1.50f);
+                this.Angle = -(360 - this.Pilot.transform.localEulerAngles.y) / (this.MaxAngle * 1.50f);
             }
             // This check runs last, so for 90..270 it overrides both branches above. For example,
             // y = 100 gives -2.2, and the steer clamp then limits the wheels to -MaxAngle.
             if(this.Pilot.transform.localEulerAngles.y >= 90 && this.Pilot.transform.localEulerAngles.y <= 270)
             {
-                this.Angle = -(this.Pilot.transform.localEulerAngles.y) / ((float)this.MaxAngle * 1.50f);
+                this.Angle = -(this.Pilot.transform.localEulerAngles.y) / (this.MaxAngle * 1.50f);
             }
             // Steering this step uses Pilot's yaw from the previous LookAt, one step behind the
             // target chosen here.
             this.Target = this.Way.transform.GetChild(this.w).gameObject;
-            (Pilot.transform).LookAt(this.Target.transform);
+            Pilot.transform.LookAt(this.Target.transform);
             // Within 7 units the car advances to the next waypoint. Reaching the last one sets
             // Finish, which ends the run.
             if(UnityEngine.Vector3.Distance(this.transform.position, this.Target.transform.position) < 7)
@@ -101,7 +101,7 @@ public class Bot : MonoBehaviour
             // waypoint is nearer than Speed/6. At Speed 120 it brakes inside 20 units.
             if(this.Speed > 80)
             {
-                if(UnityEngine.Vector3.Distance(this.transform.position, this.Target.transform.position) < this.Speed / (float)6)
+                if(UnityEngine.Vector3.Distance(this.transform.position, this.Target.transform.position) < this.Speed / 6)
                 {
                     this.Gas = false;
                     this.Brake = true;
@@ -123,7 +123,7 @@ public class Bot : MonoBehaviour
             // The player's HP is read again every step while an object tagged "Player" exists.
             // That object must carry a Car component, or the cast yields null and the .HP read
             // throws.
-            if((Object)(GameObject.FindGameObjectWithTag("Player")) != null)
+            if(GameObject.FindGameObjectWithTag("Player") != null)
             {
                 this.PlayerHP = (GameObject.FindGameObjectWithTag("Player").GetComponent("Car") as Car).HP;
                 // Finishing power follows the player's car plus this car's fixed offset, so
@@ -134,12 +134,12 @@ public class Bot : MonoBehaviour
             // EBrake is set here but never cleared in this class, so a finished car holds the
             // handbrake.
             this.EBrake = true;
-            this.Angle = (float)this.EndAngle;
+            this.Angle = this.EndAngle;
         }
-        ((BOV)).gameObject.SetActive(this.Turbo);
+        BOV.gameObject.SetActive(this.Turbo);
         // RPM is read from a wheel on the axle that carries most of the drive. At exactly 0.5 the
         // rear is used.
-        if((float)this.DriveWheelsFR >= (float)0.50f)
+        if(this.DriveWheelsFR >= 0.50f)
         {
             this.RPM = this.RL.rpm;
         }
@@ -149,35 +149,35 @@ public class Bot : MonoBehaviour
         }
         // Rigidbody speed in m/s × 8, rounded. All gear, brake and smoke thresholds use this
         // scale.
-        this.Speed = UnityEngine.Mathf.Round((GetComponent<Rigidbody>() as Rigidbody).velocity.magnitude * 8);
-        this.localVel = (this.transform.InverseTransformDirection((GetComponent<Rigidbody>() as Rigidbody).velocity));
-        (FL as WheelCollider).steerAngle = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.Lerp((FL as WheelCollider).steerAngle, (float)this.Angle * (float)this.MaxAngle, (float)0.10f), (float)(-this.MaxAngle), (float)this.MaxAngle);
-        (FR as WheelCollider).steerAngle = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.Lerp((FR as WheelCollider).steerAngle, (float)this.Angle * (float)this.MaxAngle, (float)0.10f), (float)(-this.MaxAngle), (float)this.MaxAngle);
+        this.Speed = UnityEngine.Mathf.Round(GetComponent<Rigidbody>().velocity.magnitude * 8);
+        this.localVel = this.transform.InverseTransformDirection(GetComponent<Rigidbody>().velocity);
+        FL.steerAngle = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.Lerp(FL.steerAngle, this.Angle * this.MaxAngle, 0.10f), -this.MaxAngle, this.MaxAngle);
+        FR.steerAngle = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.Lerp(FR.steerAngle, this.Angle * this.MaxAngle, 0.10f), -this.MaxAngle, this.MaxAngle);
         // While a shift coroutine runs, the engine is decoupled: no motor torque on any wheel, and
         // the pitch drops toward idle. brakeTorque is not written, so the values from the previous
         // step stay.
         if(this.Clutch)
         {
-            (GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((GetComponent<AudioSource>() as AudioSource).volume, (float)0.50f, (float)0.30f);
-            (GetComponent<AudioSource>() as AudioSource).pitch = UnityEngine.Mathf.Lerp((GetComponent<AudioSource>() as AudioSource).pitch, (float)0.10f, (float)0.02f);
-            (FL as WheelCollider).motorTorque = 0;
-            (FR as WheelCollider).motorTorque = 0;
-            (RL as WheelCollider).motorTorque = 0;
-            (RR as WheelCollider).motorTorque = 0;
+            GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(GetComponent<AudioSource>().volume, 0.50f, 0.30f);
+            GetComponent<AudioSource>().pitch = UnityEngine.Mathf.Lerp(GetComponent<AudioSource>().pitch, 0.10f, 0.02f);
+            FL.motorTorque = 0;
+            FR.motorTorque = 0;
+            RL.motorTorque = 0;
+            RR.motorTorque = 0;
             this.CurrentHP = 0;
         }
         else
         {
-            (GetComponent<AudioSource>() as AudioSource).pitch = UnityEngine.Mathf.Lerp((GetComponent<AudioSource>() as AudioSource).pitch, (float)this.EngineSound, (float)0.10f);
-            (FL as WheelCollider).motorTorque = this.CurrentHP * UnityEngine.Mathf.Clamp((float)4 / (this.G + 2), (float)1, (float)4) * (1 - (float)this.DriveWheelsFR);
-            (FR as WheelCollider).motorTorque = this.CurrentHP * UnityEngine.Mathf.Clamp((float)4 / (this.G + 2), (float)1, (float)4) * (1 - (float)this.DriveWheelsFR);
-            (RL as WheelCollider).motorTorque = this.CurrentHP * UnityEngine.Mathf.Clamp((float)4 / (this.G + 2), (float)1, (float)4) * (float)this.DriveWheelsFR;
-            (RR as WheelCollider).motorTorque = this.CurrentHP * UnityEngine.Mathf.Clamp((float)4 / (this.G + 2), (float)1, (float)4) * (float)this.DriveWheelsFR;
-            (FL as WheelCollider).brakeTorque = this.Brakes * (1 - (float)this.BrakeWheelsFR);
-            (FR as WheelCollider).brakeTorque = this.Brakes * (1 - (float)this.BrakeWheelsFR);
-            (RL as WheelCollider).brakeTorque = this.Brakes * (float)this.BrakeWheelsFR;
-            (RR as WheelCollider).brakeTorque = this.Brakes * (float)this.BrakeWheelsFR;
-            if((GetComponent<AudioSource>() as AudioSource).pitch >= (float)0.990f && this.Speed >= this.Gears[this.G])
+            GetComponent<AudioSource>().pitch = UnityEngine.Mathf.Lerp(GetComponent<AudioSource>().pitch, this.EngineSound, 0.10f);
+            FL.motorTorque = this.CurrentHP * UnityEngine.Mathf.Clamp(4f / (this.G + 2), 1, 4) * (1 - this.DriveWheelsFR);
+            FR.motorTorque = this.CurrentHP * UnityEngine.Mathf.Clamp(4f / (this.G + 2), 1, 4) * (1 - this.DriveWheelsFR);
+            RL.motorTorque = this.CurrentHP * UnityEngine.Mathf.Clamp(4f / (this.G + 2), 1, 4) * this.DriveWheelsFR;
+            RR.motorTorque = this.CurrentHP * UnityEngine.Mathf.Clamp(4f / (this.G + 2), 1, 4) * this.DriveWheelsFR;
+            FL.brakeTorque = this.Brakes * (1 - this.BrakeWheelsFR);
+            FR.brakeTorque = this.Brakes * (1 - this.BrakeWheelsFR);
+            RL.brakeTorque = this.Brakes * this.BrakeWheelsFR;
+            RR.brakeTorque = this.Brakes * this.BrakeWheelsFR;
+            if(GetComponent<AudioSource>().pitch >= 0.990f && this.Speed >= this.Gears[this.G])
             {
                 // At the top of a gear's speed, drive is cut and 200 brake torque is queued for
                 // the next step's application.
@@ -190,35 +190,35 @@ public class Bot : MonoBehaviour
                 if(this.Gas)
                 {
                     this.Brakes = 0;
-                    (GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((GetComponent<AudioSource>() as AudioSource).volume, (float)1, (float)0.50f);
+                    GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(GetComponent<AudioSource>().volume, 1, 0.50f);
                     // Drive power rises with engine pitch: (0.3 + EngineSound) × HP, kept between
                     // 10 and HP. With HP 300 and EngineSound 0.5 it is 240.
-                    this.CurrentHP = UnityEngine.Mathf.Clamp(((float)0.30f + this.EngineSound) * this.HP, (float)10, (float)this.HP);
+                    this.CurrentHP = UnityEngine.Mathf.Clamp((0.30f + this.EngineSound) * this.HP, 10, this.HP);
                     // Pulling away in first below Speed 16, the wheel RPM is too low for a useful
                     // pitch. A speed-based curve is eased toward instead, from 0.8/(1 + 1/20) ≈
                     // 0.76 at standstill down to about 0.44 at Speed 15.
                     if(this.G == 0 && this.Speed < 16)
                     {
-                        this.EngineSound = UnityEngine.Mathf.Lerp((float)this.EngineSound, (float)0.80f / (1 + (1 + this.Speed) / (float)20), (float)0.20f);
+                        this.EngineSound = UnityEngine.Mathf.Lerp(this.EngineSound, 0.80f / (1 + (1 + this.Speed) / 20), 0.20f);
                     }
                     else
                     {
                         // Pitch comes from wheel RPM relative to the gear's top speed and is
                         // clamped to 0.1..1. For example, RPM 650 with Gears[G] = 100 gives
                         // 650/13/100 = 0.5.
-                        this.EngineSound = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.Abs(this.RPM) / (float)13 / (this.Gears[this.G] * (float)1), (float)0.10f, (float)1);
+                        this.EngineSound = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.Abs(this.RPM) / 13 / (this.Gears[this.G] * 1f), 0.10f, 1);
                     }
                 }
                 else
                 {
                     // Gears must hold one positive top speed per gear, indexed by G. An empty
                     // array makes this index throw.
-                    this.EngineSound = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.Abs(this.RPM) / (float)13 / (this.Gears[this.G] * (float)1), (float)0.10f, (float)1);
-                    (GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((GetComponent<AudioSource>() as AudioSource).volume, (float)0.50f, (float)0.20f);
+                    this.EngineSound = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.Abs(this.RPM) / 13 / (this.Gears[this.G] * 1f), 0.10f, 1);
+                    GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(GetComponent<AudioSource>().volume, 0.50f, 0.20f);
                     if(this.R)
                     {
                         // In reverse, torque is negative and held between -HP and -10.
-                        this.CurrentHP = UnityEngine.Mathf.Clamp(((float)0.30f + this.EngineSound) * -this.HP, -this.HP, (float)-10);
+                        this.CurrentHP = UnityEngine.Mathf.Clamp((0.30f + this.EngineSound) * -this.HP, -this.HP, -10);
                     }
                     else
                     {
@@ -229,8 +229,8 @@ public class Bot : MonoBehaviour
                     if(this.EBrake)
                     {
                         this.Brakes = 0;
-                        (RL as WheelCollider).brakeTorque = 500;
-                        (RR as WheelCollider).brakeTorque = 500;
+                        RL.brakeTorque = 500;
+                        RR.brakeTorque = 500;
                     }
                     else
                     {
@@ -238,24 +238,24 @@ public class Bot : MonoBehaviour
                         {
                             // The integer cast truncates each eased step. From 0 toward a
                             // BrakesTorque of 1000, the first step gives 400.
-                            this.Brakes = (int)UnityEngine.Mathf.Lerp((float)this.Brakes, (float)this.BrakesTorque, (float)0.40f);
+                            this.Brakes = (int)UnityEngine.Mathf.Lerp(this.Brakes, this.BrakesTorque, 0.40f);
                         }
                         else
                         {
                             // Clearing the rear torque here releases a handbrake that was set in
                             // an earlier step.
                             this.Brakes = 0;
-                            (RL as WheelCollider).brakeTorque = 0;
-                            (RR as WheelCollider).brakeTorque = 0;
+                            RL.brakeTorque = 0;
+                            RR.brakeTorque = 0;
                         }
                     }
                 }
             }
             // Pitch is capped by snapping it back to 0.85 once it reaches 0.99, after the limiter
             // above has seen it.
-            if((GetComponent<AudioSource>() as AudioSource).pitch >= (float)0.990f)
+            if(GetComponent<AudioSource>().pitch >= 0.990f)
             {
-                (GetComponent<AudioSource>() as AudioSource).pitch = 0.85f;
+                GetComponent<AudioSource>().pitch = 0.85f;
             }
         }
         // Shifts only start when no shift is running. Each coroutine sets Clutch before its first
@@ -264,339 +264,315 @@ public class Bot : MonoBehaviour
         {
             // Upshift near the pitch cap once Speed reaches about 91% of the gear's top. The
             // highest gear never shifts up.
-            if((GetComponent<AudioSource>() as AudioSource).pitch >= (float)0.970f && this.Speed >= this.Gears[this.G] / 1.10f && this.G < this.Gears.Length - 1)
+            if(GetComponent<AudioSource>().pitch >= 0.970f && this.Speed >= this.Gears[this.G] / 1.10f && this.G < this.Gears.Length - 1)
             {
                 this.StartCoroutine(GearUp());
             }
             // Downshift when pitch is low and Speed has fallen to two thirds of the gear's top.
             // Gear 0 never shifts down.
-            if((GetComponent<AudioSource>() as AudioSource).pitch < (float)0.50f && this.Speed <= this.Gears[this.G] / 1.50f && this.G > 0)
+            if(GetComponent<AudioSource>().pitch < 0.50f && this.Speed <= this.Gears[this.G] / 1.50f && this.G > 0)
             {
                 this.StartCoroutine(GearDown());
             }
         }
         // Grip is raised only while a wheel touches ground, with the rear axle stiffer than the
         // front. An airborne wheel fades its tyre sound out instead.
-        if((FL as WheelCollider).GetGroundHit(out hitFL))
+        if(FL.GetGroundHit(out hitFL))
         {
-            var s = (FL as WheelCollider).sidewaysFriction;
+            var s = FL.sidewaysFriction;
             s.stiffness = 1.50f;
-            (FL as WheelCollider).sidewaysFriction = s;
+            FL.sidewaysFriction = s;
         }
         else
         {
-            (((WheelCollider)FL).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)FL).GetComponent<AudioSource>() as AudioSource).volume, 0, (float)0.20f);
+            FL.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(FL.GetComponent<AudioSource>().volume, 0, 0.20f);
         }
-        if((FR as WheelCollider).GetGroundHit(out hitFR))
+        if(FR.GetGroundHit(out hitFR))
         {
-            var s = (FR as WheelCollider).sidewaysFriction;
+            var s = FR.sidewaysFriction;
             s.stiffness = 1.50f;
-            (FR as WheelCollider).sidewaysFriction = s;
+            FR.sidewaysFriction = s;
         }
         else
         {
-            (((WheelCollider)FR).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)FR).GetComponent<AudioSource>() as AudioSource).volume, 0, (float)0.20f);
+            FR.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(FR.GetComponent<AudioSource>().volume, 0, 0.20f);
         }
-        if((RL as WheelCollider).GetGroundHit(out hitRL))
+        if(RL.GetGroundHit(out hitRL))
         {
-            var s = (RL as WheelCollider).sidewaysFriction;
+            var s = RL.sidewaysFriction;
             s.stiffness = 2;
-            (RL as WheelCollider).sidewaysFriction = s;
+            RL.sidewaysFriction = s;
         }
         else
         {
-            (((WheelCollider)RL).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)RL).GetComponent<AudioSource>() as AudioSource).volume, 0, (float)0.20f);
+            RL.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(RL.GetComponent<AudioSource>().volume, 0, 0.20f);
         }
-        if((RR as WheelCollider).GetGroundHit(out hitRR))
+        if(RR.GetGroundHit(out hitRR))
         {
-            var s = (RR as WheelCollider).sidewaysFriction;
+            var s = RR.sidewaysFriction;
             s.stiffness = 2;
-            (RR as WheelCollider).sidewaysFriction = s;
+            RR.sidewaysFriction = s;
         }
         else
         {
-            (((WheelCollider)RR).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)RR).GetComponent<AudioSource>() as AudioSource).volume, 0, (float)0.20f);
+            RR.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(RR.GetComponent<AudioSource>().volume, 0, 0.20f);
         }
         // The skid trail follows the contact point, raised 0.02 so it draws just above the
         // surface.
-        if((FL as WheelCollider).GetGroundHit(out hitFL))
+        if(FL.GetGroundHit(out hitFL))
         {
-            (((TrailRenderer)FLSkid)).transform.position = hitFL.point + (((TrailRenderer)FLSkid)).transform.up * (float)0.020f;
+            FLSkid.transform.position = hitFL.point + FLSkid.transform.up * 0.020f;
             // Smoke, skid marks and tyre sound appear only on colliders tagged "Road". Any other
             // surface fades the mark out.
             if(hitFL.collider.tag == "Road")
             {
                 // Forward slip above 0.5 counts as wheelspin or lockup. Smoke is emitted on about
                 // half the steps, because the int Range(0, 2) returns 0 or 1.
-                if(UnityEngine.Mathf.Abs(hitFL.forwardSlip) > (float)0.50f)
+                if(UnityEngine.Mathf.Abs(hitFL.forwardSlip) > 0.50f)
                 {
-                    (FLSmoke as ParticleSystem).startSpeed = UnityEngine.Mathf.Abs(hitFL.forwardSlip) * 1;
+                    FLSmoke.startSpeed = UnityEngine.Mathf.Abs(hitFL.forwardSlip) * 1;
                     if(UnityEngine.Random.Range(0, 2) == 1)
                     {
-                        (FLSmoke as ParticleSystem).Emit(1);
+                        FLSmoke.Emit(1);
                     }
                     // Material.color is a struct copy, so it has to be edited and assigned back.
                     // Alpha eases toward 0.5.
-                    var color = ((TrailRenderer)FLSkid).material.color;
-                    var a = UnityEngine.Mathf.Lerp(((TrailRenderer)FLSkid).material.color.a, (float)0.50f, (float)0.15f);
-                    color.a = a;
-                    ((TrailRenderer)FLSkid).material.color = color;
-                    (((WheelCollider)FL).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)FL).GetComponent<AudioSource>() as AudioSource).volume, UnityEngine.Mathf.Abs(hitFL.forwardSlip * 2), (float)0.15f);
+                    var color = FLSkid.material.color;
+                    color.a = UnityEngine.Mathf.Lerp(FLSkid.material.color.a, 0.50f, 0.15f);
+                    FLSkid.material.color = color;
+                    FL.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(FL.GetComponent<AudioSource>().volume, UnityEngine.Mathf.Abs(hitFL.forwardSlip * 2), 0.15f);
                 }
                 else
                 {
-                    var color = ((TrailRenderer)FLSkid).material.color;
-                    var a = UnityEngine.Mathf.Lerp(((TrailRenderer)FLSkid).material.color.a, 0, (float)0.15f);
-                    color.a = a;
-                    ((TrailRenderer)FLSkid).material.color = color;
-                    (((WheelCollider)FL).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)FL).GetComponent<AudioSource>() as AudioSource).volume, 0, (float)0.10f);
+                    var color = FLSkid.material.color;
+                    color.a = UnityEngine.Mathf.Lerp(FLSkid.material.color.a, 0, 0.15f);
+                    FLSkid.material.color = color;
+                    FL.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(FL.GetComponent<AudioSource>().volume, 0, 0.10f);
                 }
                 // The sideways check runs after the forward one and overwrites its alpha, volume
                 // and startSpeed, so sideways slip decides the final values this step.
-                if(UnityEngine.Mathf.Abs(hitFL.sidewaysSlip) > (float)0.50f)
+                if(UnityEngine.Mathf.Abs(hitFL.sidewaysSlip) > 0.50f)
                 {
-                    (FLSmoke as ParticleSystem).startSpeed = UnityEngine.Mathf.Abs(hitFL.sidewaysSlip) * 1;
+                    FLSmoke.startSpeed = UnityEngine.Mathf.Abs(hitFL.sidewaysSlip) * 1;
                     if(UnityEngine.Random.Range(0, 2) == 1)
                     {
-                        (FLSmoke as ParticleSystem).Emit(1);
+                        FLSmoke.Emit(1);
                     }
-                    var color = ((TrailRenderer)FLSkid).material.color;
-                    var a = UnityEngine.Mathf.Lerp(((TrailRenderer)FLSkid).material.color.a, (float)0.50f, (float)0.15f);
-                    color.a = a;
-                    ((TrailRenderer)FLSkid).material.color = color;
-                    (((WheelCollider)FL).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)FL).GetComponent<AudioSource>() as AudioSource).volume, UnityEngine.Mathf.Abs(hitFL.sidewaysSlip), (float)0.15f);
+                    var color = FLSkid.material.color;
+                    color.a = UnityEngine.Mathf.Lerp(FLSkid.material.color.a, 0.50f, 0.15f);
+                    FLSkid.material.color = color;
+                    FL.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(FL.GetComponent<AudioSource>().volume, UnityEngine.Mathf.Abs(hitFL.sidewaysSlip), 0.15f);
                 }
                 else
                 {
-                    var color = ((TrailRenderer)FLSkid).material.color;
-                    var a = UnityEngine.Mathf.Lerp(((TrailRenderer)FLSkid).material.color.a, 0, (float)0.15f);
-                    color.a = a;
-                    ((TrailRenderer)FLSkid).material.color = color;
-                    (((WheelCollider)FL).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)FL).GetComponent<AudioSource>() as AudioSource).volume, 0, (float)0.10f);
+                    var color = FLSkid.material.color;
+                    color.a = UnityEngine.Mathf.Lerp(FLSkid.material.color.a, 0, 0.15f);
+                    FLSkid.material.color = color;
+                    FL.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(FL.GetComponent<AudioSource>().volume, 0, 0.10f);
                 }
             }
             else
             {
-                var color = ((TrailRenderer)FLSkid).material.color;
-                var a = UnityEngine.Mathf.Lerp(((TrailRenderer)FLSkid).material.color.a, 0, (float)0.15f);
-                color.a = a;
-                ((TrailRenderer)FLSkid).material.color = color;
+                var color = FLSkid.material.color;
+                color.a = UnityEngine.Mathf.Lerp(FLSkid.material.color.a, 0, 0.15f);
+                FLSkid.material.color = color;
             }
         }
         else
         {
-            var color = ((TrailRenderer)FLSkid).material.color;
-            var a = UnityEngine.Mathf.Lerp(((TrailRenderer)FLSkid).material.color.a, 0, (float)0.15f);
-            color.a = a;
-            ((TrailRenderer)FLSkid).material.color = color;
+            var color = FLSkid.material.color;
+            color.a = UnityEngine.Mathf.Lerp(FLSkid.material.color.a, 0, 0.15f);
+            FLSkid.material.color = color;
         }
-        if((FR as WheelCollider).GetGroundHit(out hitFR))
+        if(FR.GetGroundHit(out hitFR))
         {
-            (((TrailRenderer)FRSkid)).transform.position = hitFR.point + (((TrailRenderer)FRSkid)).transform.up * (float)0.020f;
+            FRSkid.transform.position = hitFR.point + FRSkid.transform.up * 0.020f;
             if(hitFR.collider.tag == "Road")
             {
-                if(UnityEngine.Mathf.Abs(hitFR.forwardSlip) > (float)0.50f)
+                if(UnityEngine.Mathf.Abs(hitFR.forwardSlip) > 0.50f)
                 {
-                    (FRSmoke as ParticleSystem).startSpeed = UnityEngine.Mathf.Abs(hitFR.forwardSlip) * 1;
+                    FRSmoke.startSpeed = UnityEngine.Mathf.Abs(hitFR.forwardSlip) * 1;
                     if(UnityEngine.Random.Range(0, 2) == 1)
                     {
-                        (FRSmoke as ParticleSystem).Emit(1);
+                        FRSmoke.Emit(1);
                     }
-                    var color = ((TrailRenderer)FRSkid).material.color;
-                    var a = UnityEngine.Mathf.Lerp(((TrailRenderer)FRSkid).material.color.a, (float)0.50f, (float)0.15f);
-                    color.a = a;
-                    ((TrailRenderer)FRSkid).material.color = color;
-                    (((WheelCollider)FR).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)FR).GetComponent<AudioSource>() as AudioSource).volume, UnityEngine.Mathf.Abs(hitFR.forwardSlip * 2), (float)0.15f);
+                    var color = FRSkid.material.color;
+                    color.a = UnityEngine.Mathf.Lerp(FRSkid.material.color.a, 0.50f, 0.15f);
+                    FRSkid.material.color = color;
+                    FR.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(FR.GetComponent<AudioSource>().volume, UnityEngine.Mathf.Abs(hitFR.forwardSlip * 2), 0.15f);
                 }
                 else
                 {
-                    var color = ((TrailRenderer)FRSkid).material.color;
-                    var a = UnityEngine.Mathf.Lerp(((TrailRenderer)FRSkid).material.color.a, 0, (float)0.15f);
-                    color.a = a;
-                    ((TrailRenderer)FRSkid).material.color = color;
-                    (((WheelCollider)FR).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)FR).GetComponent<AudioSource>() as AudioSource).volume, 0, (float)0.10f);
+                    var color = FRSkid.material.color;
+                    color.a = UnityEngine.Mathf.Lerp(FRSkid.material.color.a, 0, 0.15f);
+                    FRSkid.material.color = color;
+                    FR.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(FR.GetComponent<AudioSource>().volume, 0, 0.10f);
                 }
-                if(UnityEngine.Mathf.Abs(hitFR.sidewaysSlip) > (float)0.50f)
+                if(UnityEngine.Mathf.Abs(hitFR.sidewaysSlip) > 0.50f)
                 {
-                    (FRSmoke as ParticleSystem).startSpeed = UnityEngine.Mathf.Abs(hitFR.sidewaysSlip) * 1;
+                    FRSmoke.startSpeed = UnityEngine.Mathf.Abs(hitFR.sidewaysSlip) * 1;
                     if(UnityEngine.Random.Range(0, 2) == 1)
                     {
-                        (FRSmoke as ParticleSystem).Emit(1);
+                        FRSmoke.Emit(1);
                     }
-                    var color = ((TrailRenderer)FRSkid).material.color;
-                    var a = UnityEngine.Mathf.Lerp(((TrailRenderer)FRSkid).material.color.a, (float)0.50f, (float)0.15f);
-                    color.a = a;
-                    ((TrailRenderer)FRSkid).material.color = color;
-                    (((WheelCollider)FR).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)FR).GetComponent<AudioSource>() as AudioSource).volume, UnityEngine.Mathf.Abs(hitFR.sidewaysSlip), (float)0.15f);
+                    var color = FRSkid.material.color;
+                    color.a = UnityEngine.Mathf.Lerp(FRSkid.material.color.a, 0.50f, 0.15f);
+                    FRSkid.material.color = color;
+                    FR.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(FR.GetComponent<AudioSource>().volume, UnityEngine.Mathf.Abs(hitFR.sidewaysSlip), 0.15f);
                 }
                 else
                 {
-                    var color = ((TrailRenderer)FRSkid).material.color;
-                    var a = UnityEngine.Mathf.Lerp(((TrailRenderer)FRSkid).material.color.a, 0, (float)0.15f);
-                    color.a = a;
-                    ((TrailRenderer)FRSkid).material.color = color;
-                    (((WheelCollider)FR).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)FR).GetComponent<AudioSource>() as AudioSource).volume, 0, (float)0.10f);
+                    var color = FRSkid.material.color;
+                    color.a = UnityEngine.Mathf.Lerp(FRSkid.material.color.a, 0, 0.15f);
+                    FRSkid.material.color = color;
+                    FR.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(FR.GetComponent<AudioSource>().volume, 0, 0.10f);
                 }
             }
             else
             {
-                var color = ((TrailRenderer)FRSkid).material.color;
-                var a = UnityEngine.Mathf.Lerp(((TrailRenderer)FRSkid).material.color.a, 0, (float)0.15f);
-                color.a = a;
-                ((TrailRenderer)FRSkid).material.color = color;
+                var color = FRSkid.material.color;
+                color.a = UnityEngine.Mathf.Lerp(FRSkid.material.color.a, 0, 0.15f);
+                FRSkid.material.color = color;
             }
         }
         else
         {
-            var color = ((TrailRenderer)FRSkid).material.color;
-            var a = UnityEngine.Mathf.Lerp(((TrailRenderer)FRSkid).material.color.a, 0, (float)0.15f);
-            color.a = a;
-            ((TrailRenderer)FRSkid).material.color = color;
+            var color = FRSkid.material.color;
+            color.a = UnityEngine.Mathf.Lerp(FRSkid.material.color.a, 0, 0.15f);
+            FRSkid.material.color = color;
         }
-        if((RL as WheelCollider).GetGroundHit(out hitRL))
+        if(RL.GetGroundHit(out hitRL))
         {
-            (((TrailRenderer)RLSkid)).transform.position = hitRL.point + (((TrailRenderer)RLSkid)).transform.up * (float)0.020f;
+            RLSkid.transform.position = hitRL.point + RLSkid.transform.up * 0.020f;
             if(hitRL.collider.tag == "Road")
             {
                 // Rear wheels react at a lower forward slip, 0.45. They also emit more smoke with
                 // speed: 1 + Speed/50 particles, so 3 at Speed 100.
-                if(UnityEngine.Mathf.Abs(hitRL.forwardSlip) > (float)0.45f)
+                if(UnityEngine.Mathf.Abs(hitRL.forwardSlip) > 0.45f)
                 {
-                    (RLSmoke as ParticleSystem).startSpeed = UnityEngine.Mathf.Abs(hitRL.forwardSlip) * 1;
+                    RLSmoke.startSpeed = UnityEngine.Mathf.Abs(hitRL.forwardSlip) * 1;
                     if(UnityEngine.Random.Range(0, 2) == 1)
                     {
-                        (RLSmoke as ParticleSystem).Emit((int)(1 + (float)this.Speed / (float)50));
+                        RLSmoke.Emit((int)(1 + this.Speed / 50));
                         // On the rear wheels the skid alpha rises only on steps where smoke is
                         // emitted.
-                        var color = ((TrailRenderer)RLSkid).material.color;
-                        var a = UnityEngine.Mathf.Lerp(((TrailRenderer)RLSkid).material.color.a, (float)0.50f, (float)0.15f);
-                        color.a = a;
-                        ((TrailRenderer)RLSkid).material.color = color;
+                        var color = RLSkid.material.color;
+                        color.a = UnityEngine.Mathf.Lerp(RLSkid.material.color.a, 0.50f, 0.15f);
+                        RLSkid.material.color = color;
                     }
-                    (((WheelCollider)RL).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)RL).GetComponent<AudioSource>() as AudioSource).volume, UnityEngine.Mathf.Abs(hitRL.forwardSlip * 2), (float)0.15f);
+                    RL.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(RL.GetComponent<AudioSource>().volume, UnityEngine.Mathf.Abs(hitRL.forwardSlip * 2), 0.15f);
                 }
                 else
                 {
-                    var color = ((TrailRenderer)RLSkid).material.color;
-                    var a = UnityEngine.Mathf.Lerp(((TrailRenderer)RLSkid).material.color.a, 0, (float)0.15f);
-                    color.a = a;
-                    ((TrailRenderer)RLSkid).material.color = color;
-                    (((WheelCollider)RL).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)RL).GetComponent<AudioSource>() as AudioSource).volume, 0, (float)0.10f);
+                    var color = RLSkid.material.color;
+                    color.a = UnityEngine.Mathf.Lerp(RLSkid.material.color.a, 0, 0.15f);
+                    RLSkid.material.color = color;
+                    RL.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(RL.GetComponent<AudioSource>().volume, 0, 0.10f);
                 }
-                if(UnityEngine.Mathf.Abs(hitRL.sidewaysSlip) > (float)0.50f)
+                if(UnityEngine.Mathf.Abs(hitRL.sidewaysSlip) > 0.50f)
                 {
-                    (RLSmoke as ParticleSystem).startSpeed = UnityEngine.Mathf.Abs(hitRL.sidewaysSlip) * 1;
+                    RLSmoke.startSpeed = UnityEngine.Mathf.Abs(hitRL.sidewaysSlip) * 1;
                     if(UnityEngine.Random.Range(0, 2) == 1)
                     {
-                        (RLSmoke as ParticleSystem).Emit((int)(1 + (float)this.Speed / (float)50));
-                        var color = ((TrailRenderer)RLSkid).material.color;
-                        var a = UnityEngine.Mathf.Lerp(((TrailRenderer)RLSkid).material.color.a, (float)0.50f, (float)0.15f);
-                        color.a = a;
-                        ((TrailRenderer)RLSkid).material.color = color;
+                        RLSmoke.Emit((int)(1 + this.Speed / 50));
+                        var color = RLSkid.material.color;
+                        color.a = UnityEngine.Mathf.Lerp(RLSkid.material.color.a, 0.50f, 0.15f);
+                        RLSkid.material.color = color;
                     }
-                    (((WheelCollider)RL).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)RL).GetComponent<AudioSource>() as AudioSource).volume, UnityEngine.Mathf.Abs(hitRL.sidewaysSlip), (float)0.15f);
+                    RL.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(RL.GetComponent<AudioSource>().volume, UnityEngine.Mathf.Abs(hitRL.sidewaysSlip), 0.15f);
                 }
                 else
                 {
-                    var color = ((TrailRenderer)RLSkid).material.color;
-                    var a = UnityEngine.Mathf.Lerp(((TrailRenderer)RLSkid).material.color.a, 0, (float)0.15f);
-                    color.a = a;
-                    ((TrailRenderer)RLSkid).material.color = color;
-                    (((WheelCollider)RL).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)RL).GetComponent<AudioSource>() as AudioSource).volume, 0, (float)0.10f);
+                    var color = RLSkid.material.color;
+                    color.a = UnityEngine.Mathf.Lerp(RLSkid.material.color.a, 0, 0.15f);
+                    RLSkid.material.color = color;
+                    RL.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(RL.GetComponent<AudioSource>().volume, 0, 0.10f);
                 }
             }
             else
             {
-                var color = ((TrailRenderer)RLSkid).material.color;
-                var a = UnityEngine.Mathf.Lerp(((TrailRenderer)RLSkid).material.color.a, 0, (float)0.15f);
-                color.a = a;
-                ((TrailRenderer)RLSkid).material.color = color;
+                var color = RLSkid.material.color;
+                color.a = UnityEngine.Mathf.Lerp(RLSkid.material.color.a, 0, 0.15f);
+                RLSkid.material.color = color;
             }
         }
         else
         {
-            var color = ((TrailRenderer)RLSkid).material.color;
-            var a = UnityEngine.Mathf.Lerp(((TrailRenderer)RLSkid).material.color.a, 0, (float)0.15f);
-            color.a = a;
-            ((TrailRenderer)RLSkid).material.color = color;
+            var color = RLSkid.material.color;
+            color.a = UnityEngine.Mathf.Lerp(RLSkid.material.color.a, 0, 0.15f);
+            RLSkid.material.color = color;
         }
-        if((RR as WheelCollider).GetGroundHit(out hitRR))
+        if(RR.GetGroundHit(out hitRR))
         {
-            (((TrailRenderer)RRSkid)).transform.position = hitRR.point + (((TrailRenderer)RRSkid)).transform.up * (float)0.020f;
+            RRSkid.transform.position = hitRR.point + RRSkid.transform.up * 0.020f;
             if(hitRR.collider.tag == "Road")
             {
-                if(UnityEngine.Mathf.Abs(hitRR.forwardSlip) > (float)0.45f)
+                if(UnityEngine.Mathf.Abs(hitRR.forwardSlip) > 0.45f)
                 {
-                    (RRSmoke as ParticleSystem).startSpeed = UnityEngine.Mathf.Abs(hitRR.forwardSlip) * 1;
+                    RRSmoke.startSpeed = UnityEngine.Mathf.Abs(hitRR.forwardSlip) * 1;
                     if(UnityEngine.Random.Range(0, 2) == 1)
                     {
-                        (RRSmoke as ParticleSystem).Emit((int)(1 + (float)this.Speed / (float)50));
-                        var color = ((TrailRenderer)RRSkid).material.color;
-                        var a = UnityEngine.Mathf.Lerp(((TrailRenderer)RRSkid).material.color.a, (float)0.50f, (float)0.15f);
-                        color.a = a;
-                        ((TrailRenderer)RRSkid).material.color = color;
+                        RRSmoke.Emit((int)(1 + this.Speed / 50));
+                        var color = RRSkid.material.color;
+                        color.a = UnityEngine.Mathf.Lerp(RRSkid.material.color.a, 0.50f, 0.15f);
+                        RRSkid.material.color = color;
                     }
-                    (((WheelCollider)RR).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)RR).GetComponent<AudioSource>() as AudioSource).volume, UnityEngine.Mathf.Abs(hitRR.forwardSlip * 2), (float)0.15f);
+                    RR.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(RR.GetComponent<AudioSource>().volume, UnityEngine.Mathf.Abs(hitRR.forwardSlip * 2), 0.15f);
                 }
                 else
                 {
-                    var color = ((TrailRenderer)RRSkid).material.color;
-                    var a = UnityEngine.Mathf.Lerp(((TrailRenderer)RRSkid).material.color.a, 0, (float)0.15f);
-                    color.a = a;
-                    ((TrailRenderer)RRSkid).material.color = color;
-                    (((WheelCollider)RR).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)RR).GetComponent<AudioSource>() as AudioSource).volume, 0, (float)0.10f);
+                    var color = RRSkid.material.color;
+                    color.a = UnityEngine.Mathf.Lerp(RRSkid.material.color.a, 0, 0.15f);
+                    RRSkid.material.color = color;
+                    RR.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(RR.GetComponent<AudioSource>().volume, 0, 0.10f);
                 }
-                if(UnityEngine.Mathf.Abs(hitRR.sidewaysSlip) > (float)0.50f)
+                if(UnityEngine.Mathf.Abs(hitRR.sidewaysSlip) > 0.50f)
                 {
-                    (RRSmoke as ParticleSystem).startSpeed = UnityEngine.Mathf.Abs(hitRR.sidewaysSlip) * 1;
+                    RRSmoke.startSpeed = UnityEngine.Mathf.Abs(hitRR.sidewaysSlip) * 1;
                     if(UnityEngine.Random.Range(0, 2) == 1)
                     {
-                        (RRSmoke as ParticleSystem).Emit((int)(1 + (float)this.Speed / (float)50));
-                        var color = ((TrailRenderer)RRSkid).material.color;
-                        var a = UnityEngine.Mathf.Lerp(((TrailRenderer)RRSkid).material.color.a, (float)0.50f, (float)0.15f);
-                        color.a = a;
-                        ((TrailRenderer)RRSkid).material.color = color;
+                        RRSmoke.Emit((int)(1 + this.Speed / 50));
+                        var color = RRSkid.material.color;
+                        color.a = UnityEngine.Mathf.Lerp(RRSkid.material.color.a, 0.50f, 0.15f);
+                        RRSkid.material.color = color;
                     }
-                    (((WheelCollider)RR).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)RR).GetComponent<AudioSource>() as AudioSource).volume, UnityEngine.Mathf.Abs(hitRR.sidewaysSlip), (float)0.15f);
+                    RR.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(RR.GetComponent<AudioSource>().volume, UnityEngine.Mathf.Abs(hitRR.sidewaysSlip), 0.15f);
                 }
                 else
                 {
-                    var color = ((TrailRenderer)RRSkid).material.color;
-                    var a = UnityEngine.Mathf.Lerp(((TrailRenderer)RRSkid).material.color.a, 0, (float)0.15f);
-                    color.a = a;
-                    ((TrailRenderer)RRSkid).material.color = color;
-                    (((WheelCollider)RR).GetComponent<AudioSource>() as AudioSource).volume = UnityEngine.Mathf.Lerp((((WheelCollider)RR).GetComponent<AudioSource>() as AudioSource).volume, 0, (float)0.10f);
+                    var color = RRSkid.material.color;
+                    color.a = UnityEngine.Mathf.Lerp(RRSkid.material.color.a, 0, 0.15f);
+                    RRSkid.material.color = color;
+                    RR.GetComponent<AudioSource>().volume = UnityEngine.Mathf.Lerp(RR.GetComponent<AudioSource>().volume, 0, 0.10f);
                 }
             }
             else
             {
-                var color = ((TrailRenderer)RRSkid).material.color;
-                var a = UnityEngine.Mathf.Lerp(((TrailRenderer)RRSkid).material.color.a, 0, (float)0.15f);
-                color.a = a;
-                ((TrailRenderer)RRSkid).material.color = color;
+                var color = RRSkid.material.color;
+                color.a = UnityEngine.Mathf.Lerp(RRSkid.material.color.a, 0, 0.15f);
+                RRSkid.material.color = color;
             }
         }
         else
         {
-            var color = ((TrailRenderer)RRSkid).material.color;
-            var a = UnityEngine.Mathf.Lerp(((TrailRenderer)RRSkid).material.color.a, 0, (float)0.15f);
-            color.a = a;
-            ((TrailRenderer)RRSkid).material.color = color;
+            var color = RRSkid.material.color;
+            color.a = UnityEngine.Mathf.Lerp(RRSkid.material.color.a, 0, 0.15f);
+            RRSkid.material.color = color;
         }
         // Visual wheels are placed last, after all torque and steer changes of this step.
-        this.ApplyLocalPositionToVisuals((FL as WheelCollider));
-        this.ApplyLocalPositionToVisuals((FR as WheelCollider));
-        this.ApplyLocalPositionToVisuals((RL as WheelCollider));
-        this.ApplyLocalPositionToVisuals((RR as WheelCollider));
+        this.ApplyLocalPositionToVisuals(FL);
+        this.ApplyLocalPositionToVisuals(FR);
+        this.ApplyLocalPositionToVisuals(RL);
+        this.ApplyLocalPositionToVisuals(RR);
     }
     public  virtual  void ApplyLocalPositionToVisuals(WheelCollider collider)
     {
         // Expects the collider's parent to have a child named "Wheel". The FLWheel… fields are not
         // used here.
-        var visualWheel = ((WheelCollider)collider).transform.parent.transform.Find("Wheel");
+        var visualWheel = collider.transform.parent.transform.Find("Wheel");
         var position = default(UnityEngine.Vector3);
         var quat = default(UnityEngine.Quaternion);
-        (collider as WheelCollider).GetWorldPose(out position, out quat);
+        collider.GetWorldPose(out position, out quat);
         visualWheel.transform.position = position;
         visualWheel.transform.rotation = quat;
     }
@@ -606,7 +582,7 @@ public class Bot : MonoBehaviour
     /// </summary>
     public  virtual  System.Collections.IEnumerator GearUp()
     {
-        BOV.volume = (float)0.60;
+        BOV.volume = 0.60f;
         BOV.Play();
         this.Clutch = true;
         yield return new WaitForSeconds(this.ShiftTime);
@@ -622,7 +598,7 @@ public class Bot : MonoBehaviour
     public  virtual  System.Collections.IEnumerator GearDown()
     {
         this.Clutch = true;
-        yield return new WaitForSeconds(this.ShiftTime / (float)2);
+        yield return new WaitForSeconds(this.ShiftTime / 2);
         if(this.G > 0)
         {
             this.G--;
