@@ -16,7 +16,7 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	public bool SingleRace;
 	public bool RaceMenu;
 	public GameObject[] Cars;
-	public int car = (int)0;
+	public int car = 0;
 	public GameObject Car;
 	public GameObject Spawn;
 	public GameObject Garage;
@@ -25,10 +25,10 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	public bool Menu;
 	public bool CarShop;
 	public GameObject CarShopMenu;
-	public int Price = (int)0;
+	public int Price = 0;
 	public bool Tuning;
 	public GameObject TuningMenu;
-	public int TuningType = (int)0;
+	public int TuningType = 0;
 	public GameObject[] Types;
 	public bool TuningBody;
 	public bool TuningEngine;
@@ -95,26 +95,26 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	}
 	public virtual void LoadCamber()
 	{
-		Camber.value = UnityEngine.PlayerPrefs.GetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "Camber"));
+		Camber.value = UnityEngine.PlayerPrefs.GetFloat(RuntimeServices.op_Addition(this.Car.name, "Camber"));
 	}
 	public virtual void LoadShocks()
 	{
-		Shocks.value = UnityEngine.PlayerPrefs.GetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "Shocks"));
+		Shocks.value = UnityEngine.PlayerPrefs.GetFloat(RuntimeServices.op_Addition(this.Car.name, "Shocks"));
 	}
 	public virtual void LoadSprings()
 	{
-		Springs.value = UnityEngine.PlayerPrefs.GetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "Springs"));
+		Springs.value = UnityEngine.PlayerPrefs.GetFloat(RuntimeServices.op_Addition(this.Car.name, "Springs"));
 	}
 	public virtual void LoadWheelBase()
 	{
-		WheelBase.value = UnityEngine.PlayerPrefs.GetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "WheelBase"));
+		WheelBase.value = UnityEngine.PlayerPrefs.GetFloat(RuntimeServices.op_Addition(this.Car.name, "WheelBase"));
 	}
 	public virtual void SaveCamber(float Value)
 	{
 		CamberValue.text = Value.ToString("F2");
 		if (SuspensionTune)
 		{
-			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "Camber"), Value);
+			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(this.Car.name, "Camber"), Value);
 			this.Car.GetComponent<Car>().SetSuspensionSetup();
 		}
 	}
@@ -122,7 +122,7 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	{
 		if (SuspensionTune)
 		{
-			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "Shocks"), Value);
+			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(this.Car.name, "Shocks"), Value);
 			this.Car.GetComponent<Car>().SetSuspensionSetup();
 		}
 	}
@@ -130,7 +130,7 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	{
 		if (SuspensionTune)
 		{
-			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "Springs"), Value);
+			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(this.Car.name, "Springs"), Value);
 			this.Car.GetComponent<Car>().SetSuspensionSetup();
 		}
 	}
@@ -138,7 +138,7 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	{
 		if (SuspensionTune)
 		{
-			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "WheelBase"), Value);
+			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(this.Car.name, "WheelBase"), Value);
 			this.Car.GetComponent<Car>().SetSuspensionSetup();
 		}
 	}
@@ -161,7 +161,7 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	{
 		Click.Play();
 		UnityEngine.Application.OpenURL("https://play.google.com/store/apps/details?id=YOUR_APP_ID");
-		UnityEngine.PlayerPrefs.SetInt("Rated", (int)1);
+		UnityEngine.PlayerPrefs.SetInt("Rated", 1);
 		RateDialog.SetActive(false);
 	}
 	public virtual void RateAppLater()
@@ -173,7 +173,7 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	{
 		Click.Play();
 		RateDialog.SetActive(false);
-		UnityEngine.PlayerPrefs.SetInt("Rated", (int)1);
+		UnityEngine.PlayerPrefs.SetInt("Rated", 1);
 	}
 	public virtual void SetLanGame()
 	{
@@ -189,16 +189,16 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	public virtual void JoinServer(int n)
 	{
 		Click.Play();
-		if (UnityEngine.PlayerPrefs.GetString("Nick").Length > (int)3)
+		if (UnityEngine.PlayerPrefs.GetString("Nick").Length > 3)
 		{
 			StateText.text = "Connecting...";
-			if ((int)n < ServersData.Length)
+			if (n < ServersData.Length)
 			{
 				PhotonNetwork.JoinRoom(ServersData[n].name);
 			}
 			else
 			{
-				PhotonNetwork.CreateRoom("SERVER1", true, true, (int)20);
+				PhotonNetwork.CreateRoom("SERVER1", true, true, 20);
 			}
 		}
 		else
@@ -227,7 +227,7 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	{
 		Click.Play();
 		StateText.text = "Connected to Lobby!";
-		yield return (object)new UnityEngine.WaitForSeconds((float)3);
+		yield return new UnityEngine.WaitForSeconds(3);
 		StateText.text = string.Empty;
 	}
 	public virtual void OnReceivedRoomListUpdate()
@@ -247,16 +247,16 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	public virtual void CreateNewServer()
 	{
 		Click.Play();
-		if (NickName.Length > (int)3 && RoomType.Length > (int)2)
+		if (NickName.Length > 3 && RoomType.Length > 2)
 		{
-			UnityEngine.Network.InitializeServer((int)32, (int)10002, true);
+			UnityEngine.Network.InitializeServer(32, 10002, true);
 			UnityEngine.MasterServer.RegisterHost("LocalGame", NickName, RoomType);
 		}
-		if (NickName.Length <= (int)3)
+		if (NickName.Length <= 3)
 		{
 			StateText.text = "Enter Nickname!";
 		}
-		if (RoomType.Length <= (int)2)
+		if (RoomType.Length <= 2)
 		{
 			StateText.text = "Select Game Mode!";
 		}
@@ -287,23 +287,23 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	public virtual IEnumerator OnServerInitialized()
 	{
 		StateText.text = "Server Created!";
-		yield return (object)new UnityEngine.WaitForSeconds((float)1);
-		UnityEngine.PlayerPrefs.SetInt("LAN", (int)1);
+		yield return new UnityEngine.WaitForSeconds(1);
+		UnityEngine.PlayerPrefs.SetInt("LAN", 1);
 		Loading = true;
 		UnityEngine.Application.LoadLevelAsync(RoomType);
 	}
 	public virtual IEnumerator OnConnectedToServer()
 	{
 		StateText.text = "Connected!";
-		yield return (object)new UnityEngine.WaitForSeconds((float)1);
-		UnityEngine.PlayerPrefs.SetInt("LAN", (int)1);
+		yield return new UnityEngine.WaitForSeconds(1);
+		UnityEngine.PlayerPrefs.SetInt("LAN", 1);
 		Loading = true;
 		UnityEngine.Application.LoadLevelAsync(RoomType);
 	}
 	public virtual IEnumerator OnFailedToConnect(UnityEngine.NetworkConnectionError error)
 	{
-		StateText.text = RuntimeServices.op_Addition("Failed! - ", (object)error);
-		yield return (object)new UnityEngine.WaitForSeconds((float)3);
+		StateText.text = RuntimeServices.op_Addition("Failed! - ", error);
+		yield return new UnityEngine.WaitForSeconds(3);
 		StateText.text = string.Empty;
 	}
 	public virtual void RefreshServerList()
@@ -315,45 +315,45 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	{
 		Click.Play();
 		Loading = true;
-		UnityEngine.PlayerPrefs.SetInt("LAN", (int)0);
+		UnityEngine.PlayerPrefs.SetInt("LAN", 0);
 		UnityEngine.Application.LoadLevelAsync("Drift");
 	}
 	public virtual void GoJapan()
 	{
 		Click.Play();
 		Loading = true;
-		UnityEngine.PlayerPrefs.SetInt("LAN", (int)0);
+		UnityEngine.PlayerPrefs.SetInt("LAN", 0);
 		UnityEngine.Application.LoadLevelAsync("Japan");
 	}
 	public virtual void SelectEngineType()
 	{
 		Click.Play();
 		TuningEngine = false;
-		if ((int)TuningType == (int)0)
+		if (TuningType == 0)
 		{
 			EnginePartType = "Block";
 		}
-		if ((int)TuningType == (int)1)
+		if (TuningType == 1)
 		{
 			EnginePartType = "Exhaust";
 		}
-		if ((int)TuningType == (int)2)
+		if (TuningType == 2)
 		{
 			EnginePartType = "ECU";
 		}
-		if ((int)TuningType == (int)3)
+		if (TuningType == 3)
 		{
 			EnginePartType = "Turbo";
 		}
-		if ((int)TuningType == (int)4)
+		if (TuningType == 4)
 		{
 			EnginePartType = "Tires";
 		}
-		if ((int)TuningType == (int)5)
+		if (TuningType == 5)
 		{
 			EnginePartType = "NOS";
 		}
-		TuningType = (int)0;
+		TuningType = 0;
 		EngineStages = true;
 	}
 	public virtual void SetColor(int colorID)
@@ -361,22 +361,22 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 		Click.Play();
 		if (BodyPaint)
 		{
-			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "ColorR"), ((UnityEngine.UI.Graphic)Colors[colorID]).color.r);
-			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "ColorG"), ((UnityEngine.UI.Graphic)Colors[colorID]).color.g);
-			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "ColorB"), ((UnityEngine.UI.Graphic)Colors[colorID]).color.b);
+			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(this.Car.name, "ColorR"), Colors[colorID].color.r);
+			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(this.Car.name, "ColorG"), Colors[colorID].color.g);
+			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(this.Car.name, "ColorB"), Colors[colorID].color.b);
 		}
 		if (RimsPaint)
 		{
-			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "RimColorR"), ((UnityEngine.UI.Graphic)Colors[colorID]).color.r);
-			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "RimColorG"), ((UnityEngine.UI.Graphic)Colors[colorID]).color.g);
-			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "RimColorB"), ((UnityEngine.UI.Graphic)Colors[colorID]).color.b);
+			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(this.Car.name, "RimColorR"), Colors[colorID].color.r);
+			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(this.Car.name, "RimColorG"), Colors[colorID].color.g);
+			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(this.Car.name, "RimColorB"), Colors[colorID].color.b);
 		}
 		if (NeonPaint)
 		{
-			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "NeonColorR"), ((UnityEngine.UI.Graphic)Colors[colorID]).color.r);
-			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "NeonColorG"), ((UnityEngine.UI.Graphic)Colors[colorID]).color.g);
-			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "NeonColorB"), ((UnityEngine.UI.Graphic)Colors[colorID]).color.b);
-			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "NeonColorA"), ((UnityEngine.UI.Graphic)Colors[colorID]).color.a);
+			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(this.Car.name, "NeonColorR"), Colors[colorID].color.r);
+			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(this.Car.name, "NeonColorG"), Colors[colorID].color.g);
+			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(this.Car.name, "NeonColorB"), Colors[colorID].color.b);
+			UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(this.Car.name, "NeonColorA"), Colors[colorID].color.a);
 		}
 		this.Car.GetComponent<Car>().SetColor();
 		this.Car.GetComponent<Car>().SetRimColor();
@@ -385,15 +385,15 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	public virtual void SetPaint()
 	{
 		Click.Play();
-		if ((int)TuningType == (int)0)
+		if (TuningType == 0)
 		{
 			BodyPaint = true;
 		}
-		if ((int)TuningType == (int)1)
+		if (TuningType == 1)
 		{
 			RimsPaint = true;
 		}
-		if ((int)TuningType == (int)2)
+		if (TuningType == 2)
 		{
 			NeonPaint = true;
 		}
@@ -403,103 +403,103 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 		Click.Play();
 		if (EngineStages)
 		{
-			if ((int)UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, EnginePartType), (int)TuningType + (int)1)) != (int)1)
+			if (UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, EnginePartType), TuningType + 1)) != 1)
 			{
-				if ((int)UnityEngine.PlayerPrefs.GetInt("Money") >= (int)Price)
+				if (UnityEngine.PlayerPrefs.GetInt("Money") >= Price)
 				{
-					UnityEngine.PlayerPrefs.SetInt("Money", (int)UnityEngine.PlayerPrefs.GetInt("Money") - (int)Price);
-					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, EnginePartType), (int)TuningType + (int)1);
-					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, EnginePartType), (int)TuningType + (int)1), (int)1);
+					UnityEngine.PlayerPrefs.SetInt("Money", UnityEngine.PlayerPrefs.GetInt("Money") - Price);
+					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(this.Car.name, EnginePartType), TuningType + 1);
+					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, EnginePartType), TuningType + 1), 1);
 				}
 			}
 			else
 			{
-				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, EnginePartType), (int)TuningType + (int)1);
+				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(this.Car.name, EnginePartType), TuningType + 1);
 			}
 		}
 		if (FrontBumpers)
 		{
-			if ((int)UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "FB"), (int)TuningType + (int)1)) != (int)1)
+			if (UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, "FB"), TuningType + 1)) != 1)
 			{
-				if ((int)UnityEngine.PlayerPrefs.GetInt("Money") >= (int)Price)
+				if (UnityEngine.PlayerPrefs.GetInt("Money") >= Price)
 				{
-					UnityEngine.PlayerPrefs.SetInt("Money", (int)UnityEngine.PlayerPrefs.GetInt("Money") - (int)Price);
-					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "FB"), (int)TuningType + (int)1);
-					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "FB"), (int)TuningType + (int)1), (int)1);
+					UnityEngine.PlayerPrefs.SetInt("Money", UnityEngine.PlayerPrefs.GetInt("Money") - Price);
+					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(this.Car.name, "FB"), TuningType + 1);
+					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, "FB"), TuningType + 1), 1);
 				}
 			}
 			else
 			{
-				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "FB"), (int)TuningType + (int)1);
+				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(this.Car.name, "FB"), TuningType + 1);
 			}
 			Back();
 		}
 		if (RearBumpers)
 		{
-			if ((int)UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "RB"), (int)TuningType + (int)1)) != (int)1)
+			if (UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, "RB"), TuningType + 1)) != 1)
 			{
-				if ((int)UnityEngine.PlayerPrefs.GetInt("Money") >= (int)Price)
+				if (UnityEngine.PlayerPrefs.GetInt("Money") >= Price)
 				{
-					UnityEngine.PlayerPrefs.SetInt("Money", (int)UnityEngine.PlayerPrefs.GetInt("Money") - (int)Price);
-					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "RB"), (int)TuningType + (int)1), (int)1);
-					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "RB"), (int)TuningType + (int)1);
+					UnityEngine.PlayerPrefs.SetInt("Money", UnityEngine.PlayerPrefs.GetInt("Money") - Price);
+					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, "RB"), TuningType + 1), 1);
+					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(this.Car.name, "RB"), TuningType + 1);
 				}
 			}
 			else
 			{
-				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "RB"), (int)TuningType + (int)1);
+				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(this.Car.name, "RB"), TuningType + 1);
 			}
 			Back();
 		}
 		if (SideSkirts)
 		{
-			if ((int)UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "SS"), (int)TuningType + (int)1)) != (int)1)
+			if (UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, "SS"), TuningType + 1)) != 1)
 			{
-				if ((int)UnityEngine.PlayerPrefs.GetInt("Money") >= (int)Price)
+				if (UnityEngine.PlayerPrefs.GetInt("Money") >= Price)
 				{
-					UnityEngine.PlayerPrefs.SetInt("Money", (int)UnityEngine.PlayerPrefs.GetInt("Money") - (int)Price);
-					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "SS"), (int)TuningType + (int)1), (int)1);
-					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "SS"), (int)TuningType + (int)1);
+					UnityEngine.PlayerPrefs.SetInt("Money", UnityEngine.PlayerPrefs.GetInt("Money") - Price);
+					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, "SS"), TuningType + 1), 1);
+					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(this.Car.name, "SS"), TuningType + 1);
 				}
 			}
 			else
 			{
-				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "SS"), (int)TuningType + (int)1);
+				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(this.Car.name, "SS"), TuningType + 1);
 			}
 			Back();
 		}
 		if (Wings)
 		{
-			if ((int)UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "W"), (int)TuningType + (int)1)) != (int)1)
+			if (UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, "W"), TuningType + 1)) != 1)
 			{
-				if ((int)UnityEngine.PlayerPrefs.GetInt("Money") >= (int)Price)
+				if (UnityEngine.PlayerPrefs.GetInt("Money") >= Price)
 				{
-					UnityEngine.PlayerPrefs.SetInt("Money", (int)UnityEngine.PlayerPrefs.GetInt("Money") - (int)Price);
-					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "W"), (int)TuningType + (int)1);
-					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "W"), (int)TuningType + (int)1), (int)1);
+					UnityEngine.PlayerPrefs.SetInt("Money", UnityEngine.PlayerPrefs.GetInt("Money") - Price);
+					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(this.Car.name, "W"), TuningType + 1);
+					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, "W"), TuningType + 1), 1);
 				}
 			}
 			else
 			{
-				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "W"), (int)TuningType + (int)1);
+				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(this.Car.name, "W"), TuningType + 1);
 			}
 			Back();
 		}
 		if (RimShop)
 		{
-			if ((int)UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "Rim"), TuningType)) == (int)0)
+			if (UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, "Rim"), TuningType)) == 0)
 			{
-				if ((int)UnityEngine.PlayerPrefs.GetInt("Money") >= (int)Price)
+				if (UnityEngine.PlayerPrefs.GetInt("Money") >= Price)
 				{
-					UnityEngine.PlayerPrefs.SetInt("Money", (int)UnityEngine.PlayerPrefs.GetInt("Money") - (int)Price);
-					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "Rim"), (int)TuningType);
-					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "Rim"), TuningType), (int)1);
+					UnityEngine.PlayerPrefs.SetInt("Money", UnityEngine.PlayerPrefs.GetInt("Money") - Price);
+					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(this.Car.name, "Rim"), TuningType);
+					UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, "Rim"), TuningType), 1);
 					Back();
 				}
 			}
 			else
 			{
-				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "Rim"), (int)TuningType);
+				UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(this.Car.name, "Rim"), TuningType);
 				Back();
 			}
 		}
@@ -509,27 +509,27 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 		Click.Play();
 		if (EngineStages)
 		{
-			UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, EnginePartType), (int)0);
+			UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(this.Car.name, EnginePartType), 0);
 			Back();
 		}
 		if (FrontBumpers)
 		{
-			UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "FB"), (int)0);
+			UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(this.Car.name, "FB"), 0);
 			Back();
 		}
 		if (RearBumpers)
 		{
-			UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "RB"), (int)0);
+			UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(this.Car.name, "RB"), 0);
 			Back();
 		}
 		if (SideSkirts)
 		{
-			UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "SS"), (int)0);
+			UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(this.Car.name, "SS"), 0);
 			Back();
 		}
 		if (Wings)
 		{
-			UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "W"), (int)0);
+			UnityEngine.PlayerPrefs.SetInt(RuntimeServices.op_Addition(this.Car.name, "W"), 0);
 			Back();
 		}
 	}
@@ -537,41 +537,41 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	{
 		Click.Play();
 		TuningBody = false;
-		if ((int)TuningType == (int)0)
+		if (TuningType == 0)
 		{
 			FrontBumpers = true;
 		}
-		if ((int)TuningType == (int)1)
+		if (TuningType == 1)
 		{
 			RearBumpers = true;
 		}
-		if ((int)TuningType == (int)2)
+		if (TuningType == 2)
 		{
 			SideSkirts = true;
 		}
-		if ((int)TuningType == (int)3)
+		if (TuningType == 3)
 		{
 			Wings = true;
 		}
-		TuningType = (int)0;
+		TuningType = 0;
 		if (FrontBumpers)
 		{
-			this.Car.GetComponent<Car>().FBumper = (int)TuningType + (int)1;
+			this.Car.GetComponent<Car>().FBumper = TuningType + 1;
 			this.Car.GetComponent<Car>().SetBodyKit();
 		}
 		if (RearBumpers)
 		{
-			this.Car.GetComponent<Car>().RBumper = (int)TuningType + (int)1;
+			this.Car.GetComponent<Car>().RBumper = TuningType + 1;
 			this.Car.GetComponent<Car>().SetBodyKit();
 		}
 		if (SideSkirts)
 		{
-			this.Car.GetComponent<Car>().SideSkirts = (int)TuningType + (int)1;
+			this.Car.GetComponent<Car>().SideSkirts = TuningType + 1;
 			this.Car.GetComponent<Car>().SetBodyKit();
 		}
 		if (Wings)
 		{
-			this.Car.GetComponent<Car>().Wing = (int)TuningType + (int)1;
+			this.Car.GetComponent<Car>().Wing = TuningType + 1;
 			this.Car.GetComponent<Car>().SetBodyKit();
 		}
 	}
@@ -588,14 +588,14 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	public virtual void AddMoney(int money)
 	{
 		UnityEngine.MonoBehaviour.print("Money added!");
-		UnityEngine.PlayerPrefs.SetInt("Money", (int)UnityEngine.PlayerPrefs.GetInt("Money") + (int)money);
+		UnityEngine.PlayerPrefs.SetInt("Money", UnityEngine.PlayerPrefs.GetInt("Money") + money);
 	}
 	public virtual void ShowFullAd()
 	{
-		if ((UnityEngine.Application.platform) == UnityEngine.RuntimePlatform.Android)
+		if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.Android)
 		{
 			UnityEngine.GameObject.Find("Appodeal").GetComponent<NewAds>().ShowAd();
-			AddMoney((int)400);
+			AddMoney(400);
 		}
 		FreeCashButton.gameObject.SetActive(false);
 	}
@@ -608,11 +608,11 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	public virtual IEnumerator LoadNewsData()
 	{
 		UnityEngine.WWW www = new UnityEngine.WWW(url);
-		yield return (object)www;
-		((UnityEngine.UI.Text)NewsTab.transform.Find("Text").GetComponent(typeof(UnityEngine.UI.Text))).text = www.text;
+		yield return www;
+		NewsTab.transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = www.text;
 		www = new UnityEngine.WWW(imgurl);
-		yield return (object)www;
-		newsImage.sprite = UnityEngine.Sprite.Create(www.texture, new UnityEngine.Rect((float)0, (float)0, (float)((UnityEngine.Texture)www.texture).width, (float)((UnityEngine.Texture)www.texture).height), new UnityEngine.Vector2(0.5f, 0.5f));
+		yield return www;
+		newsImage.sprite = UnityEngine.Sprite.Create(www.texture, new UnityEngine.Rect(0, 0, www.texture.width, www.texture.height), new UnityEngine.Vector2(0.5f, 0.5f));
 	}
 	public virtual void Update()
 	{
@@ -624,11 +624,11 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	}
 	public virtual IEnumerator Start()
 	{
-		UnityEngine.PlayerPrefs.SetInt("free_cash", (int)0);
+		UnityEngine.PlayerPrefs.SetInt("free_cash", 0);
 		Loading = true;
 		UnityEngine.WWW www = new UnityEngine.WWW("http://google.com");
-		yield return (object)www;
-		if (www.error != (string)null)
+		yield return www;
+		if (www.error != null)
 		{
 			UnityEngine.MonoBehaviour.print("NoConnection!");
 		}
@@ -636,13 +636,13 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 		{
 			UnityEngine.MonoBehaviour.print("Connected!");
 			StartCoroutine_Auto(LoadNewsData());
-			if ((int)UnityEngine.Random.Range((int)0, (int)2) == (int)1)
+			if (UnityEngine.Random.Range(0, 2) == 1)
 			{
 				FreeCashButton.gameObject.SetActive(true);
 			}
 		}
-		((UnityEngine.UI.InputField)LANMenu.transform.Find("Nick").GetComponent(typeof(UnityEngine.UI.InputField))).text = UnityEngine.PlayerPrefs.GetString("Nick");
-		if ((int)UnityEngine.PlayerPrefs.GetInt("FirstCar") == (int)0)
+		LANMenu.transform.Find("Nick").GetComponent<UnityEngine.UI.InputField>().text = UnityEngine.PlayerPrefs.GetString("Nick");
+		if (UnityEngine.PlayerPrefs.GetInt("FirstCar") == 0)
 		{
 			CarShop = true;
 		}
@@ -650,15 +650,15 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 		{
 			Menu = true;
 		}
-		yield return (object)new UnityEngine.WaitForSeconds((float)3);
+		yield return new UnityEngine.WaitForSeconds(3);
 		Loading = false;
-		if ((int)UnityEngine.PlayerPrefs.GetInt("NewCareer") != (int)1)
+		if (UnityEngine.PlayerPrefs.GetInt("NewCareer") != 1)
 		{
-			UnityEngine.PlayerPrefs.SetInt("Money", (int)98989898);
+			UnityEngine.PlayerPrefs.SetInt("Money", 98989898);
 			RateDialog.SetActive(false);
-			UnityEngine.PlayerPrefs.SetInt("NewCareer", (int)1);
+			UnityEngine.PlayerPrefs.SetInt("NewCareer", 1);
 		}
-		else if ((int)UnityEngine.PlayerPrefs.GetInt("Rated") == (int)0)
+		else if (UnityEngine.PlayerPrefs.GetInt("Rated") == 0)
 		{
 			RateDialog.SetActive(true);
 		}
@@ -666,26 +666,25 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 		{
 			RateDialog.SetActive(false);
 		}
-		car = (int)UnityEngine.PlayerPrefs.GetInt("Car");
+		car = UnityEngine.PlayerPrefs.GetInt("Car");
 		StartCoroutine_Auto(SpawnNow());
 	}
 	public virtual IEnumerator SpawnNow()
 	{
 		CarChange = true;
-		UnityEngine.GameObject car = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Cars[(int)(int)(this.car)], Spawn.transform.position, Spawn.transform.rotation);
-		car.GetComponent<Car>().Garage = true;
-		((UnityEngine.Object)car).name = ((UnityEngine.Object)Cars[(int)(int)(this.car)]).name;
-		this.Car = car;
+		this.Car = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Cars[this.car], Spawn.transform.position, Spawn.transform.rotation);
+		this.Car.GetComponent<Car>().Garage = true;
+		this.Car.name = Cars[this.car].name;
 		LoadCamber();
 		LoadShocks();
 		LoadSprings();
 		LoadWheelBase();
-		yield return (object)new UnityEngine.WaitForSeconds(1.3f);
+		yield return new UnityEngine.WaitForSeconds(1.3f);
 		CarChange = false;
 	}
 	public virtual void SetNoneNeon()
 	{
-		UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "NeonColorA"), (float)0);
+		UnityEngine.PlayerPrefs.SetFloat(RuntimeServices.op_Addition(this.Car.name, "NeonColorA"), 0);
 		this.Car.GetComponent<Car>().SetNeonColor();
 	}
 	public virtual void FixedUpdate()
@@ -697,10 +696,10 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 			if (vistimer < 0.3f)
 			{
 				UnityEngine.Vector3 scale = FreeCashButton.localScale;
-				scale.x = UnityEngine.Mathf.Lerp(FreeCashButton.localScale.x, (float)1, 0.08f);
+				scale.x = UnityEngine.Mathf.Lerp(FreeCashButton.localScale.x, 1, 0.08f);
 				FreeCashButton.localScale = scale;
 				scale = FreeCashButton.localScale;
-				scale.y = UnityEngine.Mathf.Lerp(FreeCashButton.localScale.y, (float)1, 0.08f);
+				scale.y = UnityEngine.Mathf.Lerp(FreeCashButton.localScale.y, 1, 0.08f);
 				FreeCashButton.localScale = scale;
 				vistimer += UnityEngine.Time.deltaTime;
 			}
@@ -722,17 +721,17 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 			if (connected)
 			{
 				{
-					for (int i = (int)0; (i) < Rooms.Length; i++)
+					for (int i = 0; i < Rooms.Length; i++)
 					{
 						Rooms[i].SetActive(true);
-						((UnityEngine.UI.Text)Rooms[i].transform.Find("Text").GetComponent(typeof(UnityEngine.UI.Text))).text = RuntimeServices.op_Addition("SERVER", (int)i + (int)1);
-						if ((int)i < ServersData.Length)
+						Rooms[i].transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = RuntimeServices.op_Addition("SERVER", i + 1);
+						if (i < ServersData.Length)
 						{
-							((UnityEngine.UI.Text)Rooms[i].transform.Find("Stats").GetComponent(typeof(UnityEngine.UI.Text))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(ServersData[i].playerCount, "/"), ServersData[i].maxPlayers);
+							Rooms[i].transform.Find("Stats").GetComponent<UnityEngine.UI.Text>().text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(ServersData[i].playerCount, "/"), ServersData[i].maxPlayers);
 						}
 						else
 						{
-							((UnityEngine.UI.Text)Rooms[i].transform.Find("Stats").GetComponent(typeof(UnityEngine.UI.Text))).text = "0/20";
+							Rooms[i].transform.Find("Stats").GetComponent<UnityEngine.UI.Text>().text = "0/20";
 						}
 					}
 				}
@@ -740,7 +739,7 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 			else
 			{
 				{
-					for (int i = (int)0; (i) < Rooms.Length; i++)
+					for (int i = 0; i < Rooms.Length; i++)
 					{
 						Rooms[i].SetActive(false);
 					}
@@ -756,7 +755,7 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 		{
 			ColorsBox.SetActive(false);
 		}
-		((UnityEngine.Transform)ColorsBox.transform.Find("None")).gameObject.SetActive(NeonPaint);
+		ColorsBox.transform.Find("None").gameObject.SetActive(NeonPaint);
 		Bank.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("BANK: ", UnityEngine.PlayerPrefs.GetInt("Money")), "$");
 		MenuTab.SetActive(Menu);
 		if ((UnityEngine.Vector3.Distance(transform.position, Garage.transform.position)) > 8.2f)
@@ -768,14 +767,14 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 			carPosition.z = Car.transform.position.z - 8.2f;
 			Car.transform.position = carPosition;
 		}
-		if ((UnityEngine.Object)(UnityEngine.GameObject.FindGameObjectWithTag("Player")) != (UnityEngine.Object)(null))
+		if (UnityEngine.GameObject.FindGameObjectWithTag("Player") != null)
 		{
 			Car = UnityEngine.GameObject.FindGameObjectWithTag("Player");
 		}
 		UnityEngine.Vector3 spawnPosition = Spawn.transform.position;
 		spawnPosition.z = transform.position.z - 3;
 		Spawn.transform.position = spawnPosition;
-		if ((UnityEngine.Object)(Car) != (UnityEngine.Object)(null))
+		if (Car != null)
 		{
 			UnityEngine.Vector2 sizeDelta = PowerBar.sizeDelta;
 			sizeDelta.x = (Car.GetComponent<Car>().HP + Car.GetComponent<Car>().UpgradeHP) / 1.7f;
@@ -800,7 +799,7 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 				}
 				if ((Car.GetComponent<Car>().Speed) < 9)
 				{
-					Car.GetComponent<Car>().CurrentHP = (int)50;
+					Car.GetComponent<Car>().CurrentHP = 50;
 				}
 			}
 			else
@@ -870,57 +869,57 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 			WingsMenu.SetActive(Wings);
 			if (EngineStages)
 			{
-				Price = ((int)TuningType + (int)1) * 250;
-				((UnityEngine.UI.Text)EngineStagesMenu.transform.Find("Price").GetComponent(typeof(UnityEngine.UI.Text))).text = RuntimeServices.op_Addition(Price, "$");
+				Price = (TuningType + 1) * 250;
+				EngineStagesMenu.transform.Find("Price").GetComponent<UnityEngine.UI.Text>().text = RuntimeServices.op_Addition(Price, "$");
 				{
-					for (int i = (int)0; (i) < EngineStagesList.Length; i++)
+					for (int i = 0; i < EngineStagesList.Length; i++)
 					{
-						if ((int)i == (int)TuningType)
+						if (i == TuningType)
 						{
-							EngineStagesList[(int)(int)(i)].SetActive(true);
+							EngineStagesList[i].SetActive(true);
 						}
 						else
 						{
-							EngineStagesList[(int)(int)(i)].SetActive(false);
+							EngineStagesList[i].SetActive(false);
 						}
 					}
 				}
-				if ((int)UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, EnginePartType), (int)TuningType + (int)1)) != (int)1)
+				if (UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, EnginePartType), TuningType + 1)) != 1)
 				{
-					((UnityEngine.UI.Text)((UnityEngine.Component)EngineStagesMenu.transform.Find("Buy")).transform.Find("Text").GetComponent(typeof(UnityEngine.UI.Text))).text = "BUY";
-					((UnityEngine.Transform)EngineStagesMenu.transform.Find("Price")).gameObject.SetActive(true);
+					EngineStagesMenu.transform.Find("Buy").transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "BUY";
+					EngineStagesMenu.transform.Find("Price").gameObject.SetActive(true);
 				}
 				else
 				{
-					((UnityEngine.UI.Text)((UnityEngine.Component)EngineStagesMenu.transform.Find("Buy")).transform.Find("Text").GetComponent(typeof(UnityEngine.UI.Text))).text = "INSTALL";
-					((UnityEngine.Transform)EngineStagesMenu.transform.Find("Price")).gameObject.SetActive(false);
+					EngineStagesMenu.transform.Find("Buy").transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "INSTALL";
+					EngineStagesMenu.transform.Find("Price").gameObject.SetActive(false);
 				}
 			}
 			RimsMenu.SetActive(RimShop);
 			if (RimShop)
 			{
-				Price = (int)(500f * (1 + ((int)TuningType * 0.1f)));
-				((UnityEngine.UI.Text)RimsMenu.transform.Find("Price").GetComponent(typeof(UnityEngine.UI.Text))).text = RuntimeServices.op_Addition(Price, "$");
-				if ((int)UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "Rim"), TuningType)) == (int)0)
+				Price = (int)(500f * (1 + (TuningType * 0.1f)));
+				RimsMenu.transform.Find("Price").GetComponent<UnityEngine.UI.Text>().text = RuntimeServices.op_Addition(Price, "$");
+				if (UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, "Rim"), TuningType)) == 0)
 				{
-					((UnityEngine.Transform)RimsMenu.transform.Find("Price")).gameObject.SetActive(true);
-					((UnityEngine.UI.Text)((UnityEngine.Component)RimsMenu.transform.Find("Select")).transform.GetChild((int)0).GetComponent(typeof(UnityEngine.UI.Text))).text = "BUY";
+					RimsMenu.transform.Find("Price").gameObject.SetActive(true);
+					RimsMenu.transform.Find("Select").transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text = "BUY";
 				}
 				else
 				{
-					((UnityEngine.Transform)RimsMenu.transform.Find("Price")).gameObject.SetActive(false);
-					((UnityEngine.UI.Text)((UnityEngine.Component)RimsMenu.transform.Find("Select")).transform.GetChild((int)0).GetComponent(typeof(UnityEngine.UI.Text))).text = "INSTALL";
+					RimsMenu.transform.Find("Price").gameObject.SetActive(false);
+					RimsMenu.transform.Find("Select").transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text = "INSTALL";
 				}
 				{
-					for (int i = (int)0; (i) < RimsList.Length; i++)
+					for (int i = 0; i < RimsList.Length; i++)
 					{
-						if ((int)i == (int)TuningType)
+						if (i == TuningType)
 						{
-							RimsList[(int)(int)(i)].SetActive(true);
+							RimsList[i].SetActive(true);
 						}
 						else
 						{
-							RimsList[(int)(int)(i)].SetActive(false);
+							RimsList[i].SetActive(false);
 						}
 					}
 				}
@@ -928,57 +927,57 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 			if (FrontBumpers || RearBumpers || SideSkirts)
 			{
 				BodyKitMenu.SetActive(true);
-				Price = ((int)TuningType + (int)1) * 160;
-				((UnityEngine.UI.Text)BodyKitMenu.transform.Find("Price").GetComponent(typeof(UnityEngine.UI.Text))).text = RuntimeServices.op_Addition(Price, "$");
+				Price = (TuningType + 1) * 160;
+				BodyKitMenu.transform.Find("Price").GetComponent<UnityEngine.UI.Text>().text = RuntimeServices.op_Addition(Price, "$");
 				if (FrontBumpers)
 				{
-					if ((int)UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "FB"), (int)TuningType + (int)1)) != (int)1)
+					if (UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, "FB"), TuningType + 1)) != 1)
 					{
-						((UnityEngine.UI.Text)((UnityEngine.Component)BodyKitMenu.transform.Find("Buy")).transform.Find("Text").GetComponent(typeof(UnityEngine.UI.Text))).text = "BUY";
-						((UnityEngine.Transform)BodyKitMenu.transform.Find("Price")).gameObject.SetActive(true);
+						BodyKitMenu.transform.Find("Buy").transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "BUY";
+						BodyKitMenu.transform.Find("Price").gameObject.SetActive(true);
 					}
 					else
 					{
-						((UnityEngine.UI.Text)((UnityEngine.Component)BodyKitMenu.transform.Find("Buy")).transform.Find("Text").GetComponent(typeof(UnityEngine.UI.Text))).text = "INSTALL";
-						((UnityEngine.Transform)BodyKitMenu.transform.Find("Price")).gameObject.SetActive(false);
+						BodyKitMenu.transform.Find("Buy").transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "INSTALL";
+						BodyKitMenu.transform.Find("Price").gameObject.SetActive(false);
 					}
 				}
 				if (RearBumpers)
 				{
-					if ((int)UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "RB"), (int)TuningType + (int)1)) != (int)1)
+					if (UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, "RB"), TuningType + 1)) != 1)
 					{
-						((UnityEngine.UI.Text)((UnityEngine.Component)BodyKitMenu.transform.Find("Buy")).transform.Find("Text").GetComponent(typeof(UnityEngine.UI.Text))).text = "BUY";
-						((UnityEngine.Transform)BodyKitMenu.transform.Find("Price")).gameObject.SetActive(true);
+						BodyKitMenu.transform.Find("Buy").transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "BUY";
+						BodyKitMenu.transform.Find("Price").gameObject.SetActive(true);
 					}
 					else
 					{
-						((UnityEngine.UI.Text)((UnityEngine.Component)BodyKitMenu.transform.Find("Buy")).transform.Find("Text").GetComponent(typeof(UnityEngine.UI.Text))).text = "INSTALL";
-						((UnityEngine.Transform)BodyKitMenu.transform.Find("Price")).gameObject.SetActive(false);
+						BodyKitMenu.transform.Find("Buy").transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "INSTALL";
+						BodyKitMenu.transform.Find("Price").gameObject.SetActive(false);
 					}
 				}
 				if (SideSkirts)
 				{
-					if ((int)UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "SS"), (int)TuningType + (int)1)) != (int)1)
+					if (UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, "SS"), TuningType + 1)) != 1)
 					{
-						((UnityEngine.UI.Text)((UnityEngine.Component)BodyKitMenu.transform.Find("Buy")).transform.Find("Text").GetComponent(typeof(UnityEngine.UI.Text))).text = "BUY";
-						((UnityEngine.Transform)BodyKitMenu.transform.Find("Price")).gameObject.SetActive(true);
+						BodyKitMenu.transform.Find("Buy").transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "BUY";
+						BodyKitMenu.transform.Find("Price").gameObject.SetActive(true);
 					}
 					else
 					{
-						((UnityEngine.UI.Text)((UnityEngine.Component)BodyKitMenu.transform.Find("Buy")).transform.Find("Text").GetComponent(typeof(UnityEngine.UI.Text))).text = "INSTALL";
-						((UnityEngine.Transform)BodyKitMenu.transform.Find("Price")).gameObject.SetActive(false);
+						BodyKitMenu.transform.Find("Buy").transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "INSTALL";
+						BodyKitMenu.transform.Find("Price").gameObject.SetActive(false);
 					}
 				}
 				{
-					for (int i = (int)0; (i) < BodyKitList.Length; i++)
+					for (int i = 0; i < BodyKitList.Length; i++)
 					{
-						if ((int)i == (int)TuningType)
+						if (i == TuningType)
 						{
-							BodyKitList[(int)(int)(i)].SetActive(true);
+							BodyKitList[i].SetActive(true);
 						}
 						else
 						{
-							BodyKitList[(int)(int)(i)].SetActive(false);
+							BodyKitList[i].SetActive(false);
 						}
 					}
 				}
@@ -989,28 +988,28 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 			}
 			if (Wings)
 			{
-				if ((int)UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "W"), (int)TuningType + (int)1)) != (int)1)
+				if (UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Car.name, "W"), TuningType + 1)) != 1)
 				{
-					((UnityEngine.UI.Text)((UnityEngine.Component)WingsMenu.transform.Find("Buy")).transform.Find("Text").GetComponent(typeof(UnityEngine.UI.Text))).text = "BUY";
-					((UnityEngine.Transform)WingsMenu.transform.Find("Price")).gameObject.SetActive(true);
+					WingsMenu.transform.Find("Buy").transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "BUY";
+					WingsMenu.transform.Find("Price").gameObject.SetActive(true);
 				}
 				else
 				{
-					((UnityEngine.UI.Text)((UnityEngine.Component)WingsMenu.transform.Find("Buy")).transform.Find("Text").GetComponent(typeof(UnityEngine.UI.Text))).text = "INSTALL";
-					((UnityEngine.Transform)WingsMenu.transform.Find("Price")).gameObject.SetActive(false);
+					WingsMenu.transform.Find("Buy").transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "INSTALL";
+					WingsMenu.transform.Find("Price").gameObject.SetActive(false);
 				}
-				Price = ((int)TuningType + (int)1) * 200;
-				((UnityEngine.UI.Text)WingsMenu.transform.Find("Price").GetComponent(typeof(UnityEngine.UI.Text))).text = RuntimeServices.op_Addition(Price, "$");
+				Price = (TuningType + 1) * 200;
+				WingsMenu.transform.Find("Price").GetComponent<UnityEngine.UI.Text>().text = RuntimeServices.op_Addition(Price, "$");
 				{
-					for (int i = (int)0; (i) < WingsList.Length; i++)
+					for (int i = 0; i < WingsList.Length; i++)
 					{
-						if ((int)i == (int)TuningType)
+						if (i == TuningType)
 						{
-							WingsList[(int)(int)(i)].SetActive(true);
+							WingsList[i].SetActive(true);
 						}
 						else
 						{
-							WingsList[(int)(int)(i)].SetActive(false);
+							WingsList[i].SetActive(false);
 						}
 					}
 				}
@@ -1018,15 +1017,15 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 			if (TuningBody)
 			{
 				{
-					for (int i = (int)0; (i) < BodyTypes.Length; i++)
+					for (int i = 0; i < BodyTypes.Length; i++)
 					{
-						if ((int)i == (int)TuningType)
+						if (i == TuningType)
 						{
-							BodyTypes[(int)(int)(i)].SetActive(true);
+							BodyTypes[i].SetActive(true);
 						}
 						else
 						{
-							BodyTypes[(int)(int)(i)].SetActive(false);
+							BodyTypes[i].SetActive(false);
 						}
 					}
 				}
@@ -1034,15 +1033,15 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 			if (TuningEngine)
 			{
 				{
-					for (int i = (int)0; (i) < EngineTypes.Length; i++)
+					for (int i = 0; i < EngineTypes.Length; i++)
 					{
-						if ((int)i == (int)TuningType)
+						if (i == TuningType)
 						{
-							EngineTypes[(int)(int)(i)].SetActive(true);
+							EngineTypes[i].SetActive(true);
 						}
 						else
 						{
-							EngineTypes[(int)(int)(i)].SetActive(false);
+							EngineTypes[i].SetActive(false);
 						}
 					}
 				}
@@ -1050,15 +1049,15 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 			if (TuningPaint)
 			{
 				{
-					for (int i = (int)0; (i) < PaintTypes.Length; i++)
+					for (int i = 0; i < PaintTypes.Length; i++)
 					{
-						if ((int)i == (int)TuningType)
+						if (i == TuningType)
 						{
-							PaintTypes[(int)(int)(i)].SetActive(true);
+							PaintTypes[i].SetActive(true);
 						}
 						else
 						{
-							PaintTypes[(int)(int)(i)].SetActive(false);
+							PaintTypes[i].SetActive(false);
 						}
 					}
 				}
@@ -1066,15 +1065,15 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 			if (Tuning)
 			{
 				{
-					for (int i = (int)0; (i) < Types.Length; i++)
+					for (int i = 0; i < Types.Length; i++)
 					{
-						if ((int)i == (int)TuningType)
+						if (i == TuningType)
 						{
-							Types[(int)(int)(i)].SetActive(true);
+							Types[i].SetActive(true);
 						}
 						else
 						{
-							Types[(int)(int)(i)].SetActive(false);
+							Types[i].SetActive(false);
 						}
 					}
 				}
@@ -1087,20 +1086,20 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 			if (CarShop)
 			{
 				Price = this.Car.GetComponent<Car>().Price;
-				((UnityEngine.UI.Text)CarShopMenu.transform.Find("Price").GetComponent(typeof(UnityEngine.UI.Text))).text = RuntimeServices.op_Addition(Price, "$");
-				if ((int)UnityEngine.PlayerPrefs.GetInt(((UnityEngine.Object)this.Car).name) == (int)1)
+				CarShopMenu.transform.Find("Price").GetComponent<UnityEngine.UI.Text>().text = RuntimeServices.op_Addition(Price, "$");
+				if (UnityEngine.PlayerPrefs.GetInt(this.Car.name) == 1)
 				{
-					((UnityEngine.UI.Text)((UnityEngine.Component)CarShopMenu.transform.Find("Buy")).transform.Find("Text").GetComponent(typeof(UnityEngine.UI.Text))).text = "DRIVE";
-					((UnityEngine.Transform)CarShopMenu.transform.Find("Tune")).gameObject.SetActive(true);
-					((UnityEngine.Transform)CarShopMenu.transform.Find("Price")).gameObject.SetActive(false);
+					CarShopMenu.transform.Find("Buy").transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "DRIVE";
+					CarShopMenu.transform.Find("Tune").gameObject.SetActive(true);
+					CarShopMenu.transform.Find("Price").gameObject.SetActive(false);
 				}
 				else
 				{
-					((UnityEngine.UI.Text)((UnityEngine.Component)CarShopMenu.transform.Find("Buy")).transform.Find("Text").GetComponent(typeof(UnityEngine.UI.Text))).text = "BUY";
-					((UnityEngine.Transform)CarShopMenu.transform.Find("Tune")).gameObject.SetActive(false);
-					((UnityEngine.Transform)CarShopMenu.transform.Find("Price")).gameObject.SetActive(true);
+					CarShopMenu.transform.Find("Buy").transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "BUY";
+					CarShopMenu.transform.Find("Tune").gameObject.SetActive(false);
+					CarShopMenu.transform.Find("Price").gameObject.SetActive(true);
 				}
-				((UnityEngine.UI.Text)CarShopMenu.transform.Find("CarName").GetComponent(typeof(UnityEngine.UI.Text))).text = ((((UnityEngine.Object)this.Car).name).ToUpper() as string);
+				CarShopMenu.transform.Find("CarName").GetComponent<UnityEngine.UI.Text>().text = this.Car.name.ToUpper();
 				CarShopMenu.SetActive(true);
 			}
 			else
@@ -1131,110 +1130,110 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	{
 		Click.Play();
 		Tuning = false;
-		if ((int)TuningType == (int)0)
+		if (TuningType == 0)
 		{
 			TuningBody = true;
 		}
-		if ((int)TuningType == (int)1)
+		if (TuningType == 1)
 		{
 			TuningEngine = true;
 		}
-		if ((int)TuningType == (int)2)
+		if (TuningType == 2)
 		{
 			TuningPaint = true;
 		}
-		if ((int)TuningType == (int)3)
+		if (TuningType == 3)
 		{
 			RimShop = true;
-			TuningType = UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "Rim"));
-			this.Car.GetComponent<Car>().SetRims((int)TuningType);
+			TuningType = UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(this.Car.name, "Rim"));
+			this.Car.GetComponent<Car>().SetRims(TuningType);
 		}
 		else
 		{
-			TuningType = (int)0;
+			TuningType = 0;
 		}
 	}
 	public virtual void BuyCar()
 	{
 		Click.Play();
-		if ((int)UnityEngine.PlayerPrefs.GetInt(((UnityEngine.Object)this.Car).name) != (int)1)
+		if (UnityEngine.PlayerPrefs.GetInt(this.Car.name) != 1)
 		{
-			if ((int)UnityEngine.PlayerPrefs.GetInt("Money") >= (int)Price)
+			if (UnityEngine.PlayerPrefs.GetInt("Money") >= Price)
 			{
-				UnityEngine.PlayerPrefs.SetInt("Car", (int)car);
-				UnityEngine.PlayerPrefs.SetInt(((UnityEngine.Object)this.Car).name, (int)1);
-				UnityEngine.PlayerPrefs.SetInt("Money", (int)UnityEngine.PlayerPrefs.GetInt("Money") - (int)Price);
-				UnityEngine.PlayerPrefs.SetInt("FirstCar", (int)1);
+				UnityEngine.PlayerPrefs.SetInt("Car", car);
+				UnityEngine.PlayerPrefs.SetInt(this.Car.name, 1);
+				UnityEngine.PlayerPrefs.SetInt("Money", UnityEngine.PlayerPrefs.GetInt("Money") - Price);
+				UnityEngine.PlayerPrefs.SetInt("FirstCar", 1);
 				Back();
 			}
 		}
 		else
 		{
-			UnityEngine.PlayerPrefs.SetInt("Car", (int)car);
+			UnityEngine.PlayerPrefs.SetInt("Car", car);
 			Back();
 		}
 	}
 	public virtual void GoFreeRide()
 	{
 		Click.Play();
-		UnityEngine.PlayerPrefs.SetInt("Race", (int)0);
+		UnityEngine.PlayerPrefs.SetInt("Race", 0);
 		Loading = true;
-		UnityEngine.PlayerPrefs.SetInt("LAN", (int)0);
+		UnityEngine.PlayerPrefs.SetInt("LAN", 0);
 		UnityEngine.Application.LoadLevelAsync("City");
 	}
 	public virtual void NextPart()
 	{
 		Click.Play();
-		if ((Tuning && ((int)TuningType < Types.Length - 1)))
+		if ((Tuning && (TuningType < Types.Length - 1)))
 		{
 			TuningType += 1;
 		}
-		if ((FrontBumpers || RearBumpers || SideSkirts) && ((int)TuningType < BodyKitList.Length - 1))
+		if ((FrontBumpers || RearBumpers || SideSkirts) && (TuningType < BodyKitList.Length - 1))
 		{
 			TuningType += 1;
 		}
-		if ((Wings && ((int)TuningType < WingsList.Length - 1)))
+		if ((Wings && (TuningType < WingsList.Length - 1)))
 		{
 			TuningType += 1;
 		}
-		if ((TuningBody && ((int)TuningType < BodyTypes.Length - 1)))
+		if ((TuningBody && (TuningType < BodyTypes.Length - 1)))
 		{
 			TuningType += 1;
 		}
-		if ((TuningEngine && ((int)TuningType < EngineTypes.Length - 1)))
+		if ((TuningEngine && (TuningType < EngineTypes.Length - 1)))
 		{
 			TuningType += 1;
 		}
-		if ((TuningPaint && ((int)TuningType < PaintTypes.Length - 1)))
+		if ((TuningPaint && (TuningType < PaintTypes.Length - 1)))
 		{
 			TuningType += 1;
 		}
-		if ((RimShop && ((int)TuningType < RimsList.Length - 1)))
+		if ((RimShop && (TuningType < RimsList.Length - 1)))
 		{
 			TuningType += 1;
-			this.Car.GetComponent<Car>().SetRims((int)TuningType);
+			this.Car.GetComponent<Car>().SetRims(TuningType);
 		}
 		if (FrontBumpers)
 		{
-			this.Car.GetComponent<Car>().FBumper = (int)TuningType + (int)1;
+			this.Car.GetComponent<Car>().FBumper = TuningType + 1;
 			this.Car.GetComponent<Car>().SetBodyKit();
 		}
 		if (RearBumpers)
 		{
-			this.Car.GetComponent<Car>().RBumper = (int)TuningType + (int)1;
+			this.Car.GetComponent<Car>().RBumper = TuningType + 1;
 			this.Car.GetComponent<Car>().SetBodyKit();
 		}
 		if (SideSkirts)
 		{
-			this.Car.GetComponent<Car>().SideSkirts = (int)TuningType + (int)1;
+			this.Car.GetComponent<Car>().SideSkirts = TuningType + 1;
 			this.Car.GetComponent<Car>().SetBodyKit();
 		}
 		if (Wings)
 		{
-			this.Car.GetComponent<Car>().Wing = (int)TuningType + (int)1;
+			this.Car.GetComponent<Car>().Wing = TuningType + 1;
 			this.Car.GetComponent<Car>().SetBodyKit();
 		}
-		if ((EngineStages && ((int)TuningType < EngineStagesList.Length - 1)))
+		if ((EngineStages && (TuningType < EngineStagesList.Length - 1)))
 		{
 			TuningType += 1;
 		}
@@ -1242,33 +1241,33 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	public virtual void PrevPart()
 	{
 		Click.Play();
-		if ((int)TuningType > (int)0)
+		if (TuningType > 0)
 		{
 			TuningType -= 1;
 		}
 		if (FrontBumpers)
 		{
-			this.Car.GetComponent<Car>().FBumper = (int)TuningType + (int)1;
+			this.Car.GetComponent<Car>().FBumper = TuningType + 1;
 			this.Car.GetComponent<Car>().SetBodyKit();
 		}
 		if (RearBumpers)
 		{
-			this.Car.GetComponent<Car>().RBumper = (int)TuningType + (int)1;
+			this.Car.GetComponent<Car>().RBumper = TuningType + 1;
 			this.Car.GetComponent<Car>().SetBodyKit();
 		}
 		if (SideSkirts)
 		{
-			this.Car.GetComponent<Car>().SideSkirts = (int)TuningType + (int)1;
+			this.Car.GetComponent<Car>().SideSkirts = TuningType + 1;
 			this.Car.GetComponent<Car>().SetBodyKit();
 		}
 		if (Wings)
 		{
-			this.Car.GetComponent<Car>().Wing = (int)TuningType + (int)1;
+			this.Car.GetComponent<Car>().Wing = TuningType + 1;
 			this.Car.GetComponent<Car>().SetBodyKit();
 		}
 		if (RimShop)
 		{
-			this.Car.GetComponent<Car>().SetRims((int)TuningType);
+			this.Car.GetComponent<Car>().SetRims(TuningType);
 		}
 	}
 	public virtual void NextCar()
@@ -1276,7 +1275,7 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 		Click.Play();
 		if (!CarChange)
 		{
-			if ((int)car < Cars.Length - 1)
+			if (car < Cars.Length - 1)
 			{
 				car += 1;
 			}
@@ -1288,7 +1287,7 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 		Click.Play();
 		if (!CarChange)
 		{
-			if ((int)car > (int)0)
+			if (car > 0)
 			{
 				car -= 1;
 			}
@@ -1297,20 +1296,20 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 	}
 	public virtual void Back()
 	{
-		if ((int)UnityEngine.PlayerPrefs.GetInt("FirstCar") == (int)1)
+		if (UnityEngine.PlayerPrefs.GetInt("FirstCar") == 1)
 		{
 			Click.Play();
-			TuningType = (int)0;
-			this.Car.GetComponent<Car>().FBumper = (int)UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "FB"));
-			this.Car.GetComponent<Car>().RBumper = (int)UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "RB"));
-			this.Car.GetComponent<Car>().SideSkirts = (int)UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "SS"));
-			this.Car.GetComponent<Car>().Wing = (int)UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "W"));
+			TuningType = 0;
+			this.Car.GetComponent<Car>().FBumper = UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(this.Car.name, "FB"));
+			this.Car.GetComponent<Car>().RBumper = UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(this.Car.name, "RB"));
+			this.Car.GetComponent<Car>().SideSkirts = UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(this.Car.name, "SS"));
+			this.Car.GetComponent<Car>().Wing = UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(this.Car.name, "W"));
 			this.Car.GetComponent<Car>().SetBodyKit();
 			if ((CarShop && !CarChange))
 			{
-				if ((int)car != (int)UnityEngine.PlayerPrefs.GetInt("Car"))
+				if (car != UnityEngine.PlayerPrefs.GetInt("Car"))
 				{
-					car = (int)UnityEngine.PlayerPrefs.GetInt("Car");
+					car = UnityEngine.PlayerPrefs.GetInt("Car");
 					CarChange = true;
 				}
 				CarShop = false;
@@ -1362,7 +1361,7 @@ public class GarageCam : MonoBehaviour, UnityScript.Scripting.IEvaluationDomainP
 			}
 			if (RimShop)
 			{
-				this.Car.GetComponent<Car>().SetRims((int)UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(((UnityEngine.Object)this.Car).name, "Rim")));
+				this.Car.GetComponent<Car>().SetRims(UnityEngine.PlayerPrefs.GetInt(RuntimeServices.op_Addition(this.Car.name, "Rim")));
 				Tuning = true;
 				RimShop = false;
 			}
