@@ -17,7 +17,7 @@ class Dialogs : MonoBehaviour
 	public GUISkin myGUISkin;
 	Transform childObj;
 	public Text msgtext;
-	GameObject CNCam;
+	GameObject guiController;
 	static GameObject TextWindow;
 	static GameObject GameMessages;
 	static GameObject SettingsWindow;
@@ -39,7 +39,7 @@ class Dialogs : MonoBehaviour
 	{
 		// Last one to wake becomes Instance, so only one Dialogs should be in a scene.
 		Instance = this;
-		CNCam = GameObject.Find ("guiController");
+		guiController = GameObject.Find ("guiController");
 		actionBtn = GameObject.Find ("ActionBtn");
 		GameMessages = transform.parent.Find ("TopMessage").gameObject;
 		CBMainLayer = transform.parent.Find ("CBMainLayer").gameObject;
@@ -55,7 +55,7 @@ class Dialogs : MonoBehaviour
 			// Runs each OnGUI pass, so the main layer and controls are re-hidden every frame the
 			// dialogue is open.
 			CBMainLayer.SetActive(false);
-			CNCam.SendMessage ("Deactivate3");
+			guiController.SendMessage ("Deactivate3");
 			GUI.skin = myGUISkin;
 			GUILayout.BeginArea(new Rect(20, 30, Screen.width - 40, Screen.height));
 			
@@ -131,7 +131,7 @@ class Dialogs : MonoBehaviour
 				Time.timeScale = 1f;
 				DrawDialogOff();
 				CBMainLayer.SetActive(true);
-				CNCam.SendMessage("Activate3");
+				guiController.SendMessage("Activate3");
 	}
 
 			GUILayout.EndArea();

@@ -4,7 +4,7 @@ public class IncPlayerStats : MonoBehaviour {
 	public float addHealth;
 	public float addShots;
 	public float addExp;
-    private GameObject gObject;
+    private GameObject gameMsg;
     private static GameObject GameMessages;
 	string infoString = string.Empty;
 	public static IncPlayerStats instance { get; private set; }
@@ -14,7 +14,7 @@ public class IncPlayerStats : MonoBehaviour {
 	void Start(){
 		infoString = string.Empty;
 		instance = this;
-	    gObject = GameObject.Find("GameMsg");
+	    gameMsg = GameObject.Find("GameMsg");
 	}
 	
 	/// <summary>
@@ -40,6 +40,6 @@ public class IncPlayerStats : MonoBehaviour {
 		}
 
         // infoString is cleared at the start of each call, so it reports only this call's gains.
-        gObject.SendMessage("Critical", infoString);
+        gameMsg.SendMessage("Critical", infoString);
 	}
 }

@@ -18,11 +18,11 @@ public class MouseLook : MonoBehaviour
         // clamped; reading pitch back would wrap at 360 and break the clamp.
         if (axes == RotationAxes.MouseXAndY)
         {
-            float num = this.transform.localEulerAngles.y + Input.GetAxis("Mouse X") * this.sensitivityX;
+            float rotationX = this.transform.localEulerAngles.y + Input.GetAxis("Mouse X") * this.sensitivityX;
             this.rotationY += Input.GetAxis("Mouse Y") * this.sensitivityY;
             this.rotationY = Mathf.Clamp(this.rotationY, this.minimumY, this.maximumY);
             // Pitch is negated so that moving the mouse up looks up.
-            this.transform.localEulerAngles = new Vector3(-this.rotationY, num, 0f);
+            this.transform.localEulerAngles = new Vector3(-this.rotationY, rotationX, 0f);
         }
         else if (axes == RotationAxes.MouseX)
         {

@@ -8,7 +8,7 @@ public class RaycastShooting : MonoBehaviour
     public Transform playerCamera;
     public RaycastHit Hit;
     float tempaC;
-    GameObject gObject;
+    GameObject gameMsg;
     public float objectDistance;
     float fireDistance;
     public Color textColor1;
@@ -24,7 +24,7 @@ public class RaycastShooting : MonoBehaviour
 
     void Start()
     {
-        gObject = GameObject.Find("GameMsg");
+        gameMsg = GameObject.Find("GameMsg");
         crosshairInfo = GameObject.Find("CrosshairInfo");
         crosshairText = crosshairInfo.GetComponent<Text>();
         crosshairText.color = textColor1;
@@ -85,11 +85,11 @@ public class RaycastShooting : MonoBehaviour
             {
                 PlayerStats.Instance.currentaC = tempaC;
                 if (tempaC >= PlayerStats.Instance.accuracyMax/2) {
-                    gObject.SendMessage("GameMsg", true, SendMessageOptions.DontRequireReceiver);
+                    gameMsg.SendMessage("GameMsg", true, SendMessageOptions.DontRequireReceiver);
                     Hit.collider.gameObject.SendMessage("kill", SendMessageOptions.DontRequireReceiver);
                 }
                 else {
-                    gObject.SendMessage("GameMsg", false, SendMessageOptions.DontRequireReceiver);
+                    gameMsg.SendMessage("GameMsg", false, SendMessageOptions.DontRequireReceiver);
                 }
             }
         }
@@ -112,14 +112,14 @@ public class RaycastShooting : MonoBehaviour
             s = tempaC.ToString();
             if (tempaC >= PlayerStats.Instance.accuracyMax/2)
             {
-                gObject.SendMessage("Critical", criticalString);
+                gameMsg.SendMessage("Critical", criticalString);
                 PlayerStats.Instance.exp += 1;
                 PlayerStats.Instance.killed += 1;
                 Hit.collider.gameObject.SendMessage("kill", SendMessageOptions.DontRequireReceiver);
             } else
             {
                 Hit.collider.gameObject.SendMessage("hitSelf", SendMessageOptions.DontRequireReceiver);
-                gObject.SendMessage("Hitvalue", s);
+                gameMsg.SendMessage("Hitvalue", s);
             }
             GetComponent<AudioSource>().PlayOneShot(gunShot, 0.1f);
             StartCoroutine("Wait");

@@ -14,7 +14,7 @@ public class ScotsPineFall : MonoBehaviour {
     public List<string> itemsToPass = new List<string>();
     int counter;
     public float destroyTime = 7f;
-    public static GameObject cnCamera;
+    public static GameObject guiController;
     [Multiline]
     public string infoString;
     private GameObject RCNJoystick;
@@ -32,7 +32,7 @@ public class ScotsPineFall : MonoBehaviour {
     void Awake(){
         Instance = this;
         GameMessages = GameObject.Find("TopMessage");
-        ScotsPineFall.cnCamera = GameObject.Find("quiController");
+        ScotsPineFall.guiController = GameObject.Find("quiController");
         this.RCNJoystick = GameObject.Find("RightStickControl").gameObject;
         this.LCNJoystick = GameObject.Find("LeftStickControl").gameObject;
         ScotsPineFall.BtnSettings = GameObject.Find("SettingsBtn");

@@ -9,7 +9,7 @@ public class TakeObject : MonoBehaviour
 {
 	static GameObject GameMessages;
 	
-	public static GameObject cnCamera;
+	public static GameObject guiController;
 	
 	GameObject CNBtnAction;
 	static GameObject FirstAidandAmmo;
@@ -27,7 +27,7 @@ public class TakeObject : MonoBehaviour
 		instance = this;
 		
 		GameMessages = GameObject.Find ("TopMessage");
-		cnCamera = GameObject.Find ("guiController");
+		guiController = GameObject.Find ("guiController");
 		pickUpItem = GameObject.Find ("SoundsPickup");
 		CNBtnAction = GameObject.Find ("ActionBtn");
 		// Needs a "SoundsPickup" object in the scene or Awake throws.
@@ -47,8 +47,7 @@ public class TakeObject : MonoBehaviour
 		// Only objects whose name contains "item" go into the inventory, stored by that name.
 		if (transform.name.Contains("item"))
 		{
-			string a = transform.name;
-			PlayerStats.Instance.items.Add(a);
+			PlayerStats.Instance.items.Add(transform.name);
 		}
 		SendMessage("incPlayerStats", SendMessageOptions.DontRequireReceiver);
 		
@@ -82,7 +81,7 @@ public class TakeObject : MonoBehaviour
 		GameMessages.SendMessage ("ActionOff");
 		PlayerStats.Instance.iteractionObject=string.Empty;
 		PlayerStats.Instance.actionBtnPressed = false;
-		cnCamera.SendMessage ("Activate3");
+		guiController.SendMessage ("Activate3");
 		
 	}
 }
