@@ -41,9 +41,8 @@ public partial class Car : MonoBehaviour
                     CamRotTimer += Time.deltaTime;
                 else
                 {
-                    int camY = 0;
                     Vector3 camAngles = CAM.transform.localEulerAngles;
-                    camAngles.y = camY;
+                    camAngles.y = 0;
                     CAM.transform.localEulerAngles = camAngles;
                 }
             if (Tacho != null)
@@ -229,14 +228,12 @@ public partial class Car : MonoBehaviour
 
             // Front wheel visuals take the collider's steer angle on y, corrected by their current
             // z.
-            float z = FL.steerAngle - FLWheel.localEulerAngles.z;
-            Vector3 zero = FLWheel.localEulerAngles;
-            zero.y = z;
-            FLWheel.localEulerAngles = zero;
-            float a = FR.steerAngle - FRWheel.localEulerAngles.z;
-            Vector3 one = FRWheel.localEulerAngles;
-            one.y = a;
-            FRWheel.localEulerAngles = one;
+            Vector3 flAngles = FLWheel.localEulerAngles;
+            flAngles.y = FL.steerAngle - FLWheel.localEulerAngles.z;
+            FLWheel.localEulerAngles = flAngles;
+            Vector3 frAngles = FRWheel.localEulerAngles;
+            frAngles.y = FR.steerAngle - FRWheel.localEulerAngles.z;
+            FRWheel.localEulerAngles = frAngles;
 
             SetFriction(FL);
             SetFriction(FR);

@@ -69,12 +69,11 @@ public class MultiPlayer : MonoBehaviour
 				Brake.SetActive(true);
 				EBrake.SetActive(true);
 				Connected = true;
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Cars[car], transform.position, transform.rotation);
-				gameObject.name = Cars[car].name;
-				Car = gameObject;
+				Car = (GameObject)UnityEngine.Object.Instantiate(Cars[car], transform.position, transform.rotation);
+				Car.name = Cars[car].name;
 				if (Application.loadedLevelName.Contains("Drift"))
 				{
-					gameObject.GetComponent<Car>().Drift = true;
+					Car.GetComponent<Car>().Drift = true;
 				}
 			}
 		}
@@ -174,13 +173,12 @@ public class MultiPlayer : MonoBehaviour
 		EBrake.SetActive(true);
 		// Group 0 replicates the car to every peer. The Connected flag on Car marks it as
 		// networked.
-		GameObject gameObject = (GameObject)Network.Instantiate(Cars[car], transform.position, transform.rotation, 0);
-		gameObject.GetComponent<Car>().Connected = true;
-		gameObject.name = Cars[car].name;
-		Car = gameObject;
+		Car = (GameObject)Network.Instantiate(Cars[car], transform.position, transform.rotation, 0);
+		Car.GetComponent<Car>().Connected = true;
+		Car.name = Cars[car].name;
 		if (Application.loadedLevelName.Contains("Drift"))
 		{
-			gameObject.GetComponent<Car>().Drift = true;
+			Car.GetComponent<Car>().Drift = true;
 		}
 	}
 

@@ -17,9 +17,8 @@ public class SpawnPhoton : MonoBehaviour
 	{
 		// PUN spawns by prefab name, so each Cars entry's name must match a loadable prefab. The
 		// integer Range gives offsets of -4..3 and headings of 0..359 whole degrees.
-		GameObject gameObject = PhotonNetwork.Instantiate(Cars[PlayerPrefs.GetInt("Car")].name, transform.position + new Vector3(UnityEngine.Random.Range(-4, 4), 0f, UnityEngine.Random.Range(-4, 4)), Quaternion.Euler(0f, UnityEngine.Random.Range(0, 360), 0f), 0);
-		gameObject.name = Cars[PlayerPrefs.GetInt("Car")].name;
-		Car = gameObject;
+		Car = PhotonNetwork.Instantiate(Cars[PlayerPrefs.GetInt("Car")].name, transform.position + new Vector3(UnityEngine.Random.Range(-4, 4), 0f, UnityEngine.Random.Range(-4, 4)), Quaternion.Euler(0f, UnityEngine.Random.Range(0, 360), 0f), 0);
+		Car.name = Cars[PlayerPrefs.GetInt("Car")].name;
 	}
 
 	public virtual void ContinueGame()
